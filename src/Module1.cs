@@ -29,8 +29,8 @@ internal unsafe partial class Module1
                 return false;
             }
         }
-        // Used only when all 16 leading bytes are equal.
-        return *(uint*)((byte*)self + 24) < *(uint*)((byte*)rhs + 20);
+        // Used only when all 16 leading bytes are equal: the tie-break number at +20 of both keys.
+        return *(uint*)((byte*)self + 20) < *(uint*)((byte*)rhs + 20);
     }
 
     internal static ImxwTask7* enk(sf* self)
