@@ -91,7 +91,7 @@ internal static unsafe class Program
     internal static string CommandKeys()
     {
         // Three keys side by side: ties 1 and 2, and a key whose first byte is 0x80.
-        byte* keys = Alloc(76);
+        byte* keys = Alloc(3 * sizeof(MaxCmdKey) + 4);
         *(uint*)(keys + 20) = 1;
         *(uint*)(keys + 44) = 2;
         keys[48] = 0x80;
@@ -102,7 +102,7 @@ internal static unsafe class Program
 
     internal static string BStrHolder()
     {
-        CniBStr* held = Module1.enr((CniBStr*)Alloc(4)), other = Module1.enr((CniBStr*)Alloc(4));
+        CniBStr* held = Module1.enr((CniBStr*)Alloc(sizeof(CniBStr))), other = Module1.enr((CniBStr*)Alloc(sizeof(CniBStr)));
         *Module1.enp(held) = (char*)Marshal.StringToBSTR("event log");
         string text = Marshal.PtrToStringBSTR((IntPtr)(*Module1.enp(held)));
         Module1.enq(held);
@@ -114,7 +114,7 @@ internal static unsafe class Program
 
     internal static string RectSize()
     {
-        int* rect = (int*)Alloc(16);
+        int* rect = (int*)Alloc(sizeof(CniRect));
         rect[0] = 10;
         rect[1] = 2;
         rect[2] = 4;
@@ -129,7 +129,7 @@ internal static unsafe class Program
 
     internal static string WindowRects()
     {
-        int* client = (int*)Alloc(16), frame = (int*)Alloc(16), clientToo = (int*)Alloc(16);
+        int* client = (int*)Alloc(sizeof(CniClientRect)), frame = (int*)Alloc(sizeof(CniRect)), clientToo = (int*)Alloc(sizeof(CniRect));
         HWND__* window = (HWND__*)Window.Handle;
         Module1.eoc((CniClientRect*)client, window);
         Module1.eod((CniRect*)frame, window, false);
@@ -142,8 +142,8 @@ internal static unsafe class Program
         using (Graphics graphics = Window.CreateGraphics())
         {
             IntPtr hdc = graphics.GetHdc();
-            CniDC* dc = Module1.eoe((CniDC*)Alloc(12), (int)hdc, true);
-            int* rect = (int*)Alloc(16);
+            CniDC* dc = Module1.eoe((CniDC*)Alloc(sizeof(CniDC)), (int)hdc, true);
+            int* rect = (int*)Alloc(sizeof(CniRect));
             rect[2] = 40;
             rect[3] = 40;
             // COLOR_HIGHLIGHT (13), then pure red (COLORREF 0x0000FF) beside it.
@@ -167,7 +167,7 @@ internal static unsafe class Program
 
     internal static string DelayedDraws()
     {
-        std.al* list = Module1.epi((std.al*)Alloc(12));
+        std.al* list = Module1.epi((std.al*)Alloc(sizeof(std.al)));
         std.si._Node* head = *(std.si._Node**)((byte*)list + 4);
         for (uint value = 1; value <= 3; value++)
         {
@@ -195,7 +195,7 @@ internal static unsafe class Program
 
     internal static std.fh* Text(string text)
     {
-        std.fh* value = (std.fh*)Alloc(28);
+        std.fh* value = (std.fh*)Alloc(sizeof(std.fh));
         Module1.gxe(value);
         for (int index = 0; index < text.Length; index++)
         {
@@ -207,7 +207,7 @@ internal static unsafe class Program
 
     internal static string OptionContainers()
     {
-        std.kz* values = Module1.ewy((std.kz*)Alloc(16));
+        std.kz* values = Module1.ewy((std.kz*)Alloc(sizeof(std.kz)));
         bool reserved = Module1.ext(values, 3);
         byte* first = *(byte**)((byte*)values + 4);
         Module1.ewq((CmxwOptionsDlg.StrVal*)first);
@@ -257,12 +257,12 @@ internal static unsafe class Program
 
     internal static string EventViewerTool()
     {
-        CmxwEventViewer* tool = Module1.eqm((CmxwEventViewer*)Alloc(56));
+        CmxwEventViewer* tool = Module1.eqm((CmxwEventViewer*)Alloc(sizeof(CmxwEventViewer)));
         ImxwToolViewsContainer* container = (ImxwToolViewsContainer*)Alloc(4);
         IUnknown* views;
         Module1.eqo((CmxwEventViewer*)((byte*)tool + 4), container, null, &views);
         bool kept = *(void**)((byte*)views + 4) == tool && *(void**)((byte*)views + 8) == container && *(void**)((byte*)views + 124) == tool;
-        CmxwEventView* view = Module1.eqp((CmxwEventView*)Alloc(240));
+        CmxwEventView* view = Module1.eqp((CmxwEventView*)Alloc(sizeof(CmxwEventView)));
         Viewer = (EventViewer)Module1.emz(*(Microsoft.VisualC.MFC.CWinFormsControlSite**)((byte*)view + 232));
         Viewer.Dock = DockStyle.Bottom;
         Viewer.Height = 100;
@@ -283,7 +283,7 @@ internal static unsafe class Program
     /// <summary>Creates an options dialog, puts its OptionsDlg into the form and opens it.</summary>
     internal static CmxwOptionsDlg* OpenDialog(Form form)
     {
-        CmxwOptionsDlg* dialog = Module1.ewh((CmxwOptionsDlg*)Alloc(268));
+        CmxwOptionsDlg* dialog = Module1.ewh((CmxwOptionsDlg*)Alloc(sizeof(CmxwOptionsDlg)));
         OptionsDlg view = (OptionsDlg)((GCHandle)new IntPtr(*(int*)((byte*)dialog + 200))).Target;
         view.Dock = DockStyle.Fill;
         form.Controls.Add(view);

@@ -157,7 +157,7 @@ internal unsafe partial class Module1
     internal static CmxwEventView* eqp(CmxwEventView* self)
     {
         Microsoft.VisualC.MFC.CWinFormsControlSite* site;
-        site = (Microsoft.VisualC.MFC.CWinFormsControlSite*)@new(4);
+        site = (Microsoft.VisualC.MFC.CWinFormsControlSite*)@new((uint)sizeof(Microsoft.VisualC.MFC.CWinFormsControlSite));
         emy(site, new EventViewer());
         // The site of the EventViewer control at +232, and at +236 the flag that it exists.
         *(void**)((byte*)self + 232) = site;
@@ -168,7 +168,7 @@ internal unsafe partial class Module1
     internal static oq* esq(IUnknown* outer, IUnknown** toolViews)
     {
         oq* views;
-        views = (oq*)@new(128);
+        views = (oq*)@new((uint)sizeof(oq));
         *toolViews = evs((CmxwToolViews*)views);
         return views;
     }

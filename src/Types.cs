@@ -58,7 +58,6 @@ internal struct CniBStr { }
 internal struct CniRect { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct CniClientRect { }
-[StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct tagRECT { }
 [StructLayout(LayoutKind.Sequential, Size = 12)]
 internal struct CniDC { }

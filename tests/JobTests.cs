@@ -80,7 +80,7 @@ public unsafe class JobTests
     [Fact]
     public void CommandKeyLeadingBytesBeatTheTie()
     {
-        byte* keys = Program.Alloc(48);
+        byte* keys = Program.Alloc(2 * sizeof(MaxCmdKey));
         keys[15] = 1;
         *(uint*)(keys + 44) = 5;
         Assert.False(Module1.eni((MaxCmdKey*)keys, (MaxCmdKey*)(keys + 24)));
@@ -90,7 +90,7 @@ public unsafe class JobTests
     [Fact]
     public void VectorReserveLimits()
     {
-        std.kz* values = (std.kz*)Program.Alloc(16);
+        std.kz* values = (std.kz*)Program.Alloc(sizeof(std.kz));
         *(uint*)((byte*)values + 4) = 1;
         Assert.False(Module1.ext(values, 0));
         Assert.Equal(0u, *(uint*)((byte*)values + 4));
@@ -100,7 +100,7 @@ public unsafe class JobTests
     [Fact]
     public void ListIteratorsOfNoListOrTwoListsAreInvalid()
     {
-        std.al* one = Module1.epi((std.al*)Program.Alloc(12)), two = Module1.epi((std.al*)Program.Alloc(12));
+        std.al* one = Module1.epi((std.al*)Program.Alloc(sizeof(std.al))), two = Module1.epi((std.al*)Program.Alloc(sizeof(std.al)));
         std.al.am* left = (std.al.am*)Program.Alloc(8), right = (std.al.am*)Program.Alloc(8);
         Assert.Throws<ArgumentException>(() => Module1.eov((std.al.an*)left, null, null));
         Module1.eow(left, null, one);
@@ -144,7 +144,7 @@ public unsafe class JobTests
     public void EventViewerWithNoViewOnlyRefreshes()
     {
         int before = Host.Codes.Count;
-        Module1.eqt(Module1.eqm((CmxwEventViewer*)Program.Alloc(56)));
+        Module1.eqt(Module1.eqm((CmxwEventViewer*)Program.Alloc(sizeof(CmxwEventViewer))));
         Assert.Equal(new[] { 219 }, Host.Codes.GetRange(before, Host.Codes.Count - before));
     }
 
