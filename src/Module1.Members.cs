@@ -211,10 +211,15 @@ internal unsafe partial class Module1
         ((OptionsDlg)viewHandle.Target).ShowOptions(specs.ToArray());
     }
 
+    internal static Dictionary<string, object> ewn(CmxwOptionsDlg* self)
+    {
+        // The values that OK applies, behind the GCHandle at +212.
+        return (Dictionary<string, object>)((GCHandle)new IntPtr(*(int*)((byte*)self + 212))).Target;
+    }
+
     internal static void ewm(CmxwOptionsDlg* self, object sender, BatchPropertySpecEventArgs args)
     {
-        GCHandle pendingHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 212));
-        Dictionary<string, object> pending = (Dictionary<string, object>)pendingHandle.Target;
+        Dictionary<string, object> pending = ewn(self);
         foreach (PropertySpec spec in args.Specs)
         {
             pending[spec.Name] = spec.Value;
@@ -223,8 +228,7 @@ internal unsafe partial class Module1
 
     internal static void ewu(CmxwOptionsDlg* self)
     {
-        GCHandle pendingHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 212));
-        Dictionary<string, object> pending = (Dictionary<string, object>)pendingHandle.Target;
+        Dictionary<string, object> pending = ewn(self);
         foreach (HostOption option in Host.Options)
         {
             if (pending.ContainsKey(option.Name))

@@ -20,30 +20,28 @@ internal unsafe partial class Module1
         return (uint)ColorTranslator.ToWin32(Color.FromKnownColor((KnownColor)sysColors[index]));
     }
 
+    // The background colour of an HDC: white until SetBkColor gives another.
+    private static uint backColor(int hdc)
+    {
+        uint color;
+        return backColors.TryGetValue(hdc, out color) ? color : 0xFFFFFF;
+    }
+
     internal static uint SetBkColor(int hdc, uint color)
     {
-        uint previous;
-        if (!backColors.TryGetValue(hdc, out previous))
-        {
-            previous = 0xFFFFFF;
-        }
+        uint previous = backColor(hdc);
         backColors[hdc] = color;
         return previous;
     }
 
     internal static int ExtTextOutW(int hdc, int x, int y, uint options, tagRECT* rect, uint text, uint count, uint dx)
     {
-        uint color;
         // ETO_OPAQUE (2) fills the rectangle with the background colour; there is never text.
         if ((options & 2) != 0 && rect != null)
         {
-            if (!backColors.TryGetValue(hdc, out color))
-            {
-                color = 0xFFFFFF;
-            }
             int* r = (int*)rect;
             using (Graphics graphics = Graphics.FromHdc((System.IntPtr)hdc))
-            using (SolidBrush brush = new SolidBrush(ColorTranslator.FromWin32((int)color)))
+            using (SolidBrush brush = new SolidBrush(ColorTranslator.FromWin32((int)backColor(hdc))))
             {
                 graphics.FillRectangle(brush, r[0], r[1], r[2] - r[0], r[3] - r[1]);
             }
