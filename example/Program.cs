@@ -37,7 +37,7 @@ internal static unsafe class Program
             timer.Start();
         }
         form.ShowDialog();
-        Module1.eww(dialog);
+        Module1.OnDestroy(dialog);
         Console.WriteLine("the window closed: the dialog ended with " + form.DialogResult + "; options " + HostValues());
     }
 
@@ -96,19 +96,19 @@ internal static unsafe class Program
         *(uint*)(keys + 44) = 2;
         keys[48] = 0x80;
         MaxCmdKey* one = (MaxCmdKey*)keys, two = (MaxCmdKey*)(keys + 24), high = (MaxCmdKey*)(keys + 48);
-        return "command keys: tie 1 < tie 2 " + Module1.eni(one, two) + ", tie 2 < tie 1 " + Module1.eni(two, one)
-            + ", a key < itself " + Module1.eni(one, one) + ", 0x80 < 0x00 " + Module1.eni(high, one);
+        return "command keys: tie 1 < tie 2 " + Module1.op_LessThan(one, two) + ", tie 2 < tie 1 " + Module1.op_LessThan(two, one)
+            + ", a key < itself " + Module1.op_LessThan(one, one) + ", 0x80 < 0x00 " + Module1.op_LessThan(high, one);
     }
 
     internal static string BStrHolder()
     {
-        CniBStr* held = Module1.enr((CniBStr*)Alloc(sizeof(CniBStr))), other = Module1.enr((CniBStr*)Alloc(sizeof(CniBStr)));
-        *Module1.enp(held) = (char*)Marshal.StringToBSTR("event log");
-        string text = Marshal.PtrToStringBSTR((IntPtr)(*Module1.enp(held)));
-        Module1.enq(held);
-        *Module1.enp(other) = (char*)Marshal.StringToBSTR("item");
-        Module1.NiSysFreeString(Module1.enp(other));
-        return "bstr holder: held \"" + text + "\"; after enq the slot is " + (*(uint*)held != 0 ? "set" : "clear")
+        CniBStr* held = Module1.ctor((CniBStr*)Alloc(sizeof(CniBStr))), other = Module1.ctor((CniBStr*)Alloc(sizeof(CniBStr)));
+        *Module1.op_AddressOf(held) = (char*)Marshal.StringToBSTR("event log");
+        string text = Marshal.PtrToStringBSTR((IntPtr)(*Module1.op_AddressOf(held)));
+        Module1.dtor(held);
+        *Module1.op_AddressOf(other) = (char*)Marshal.StringToBSTR("item");
+        Module1.NiSysFreeString(Module1.op_AddressOf(other));
+        return "bstr holder: held \"" + text + "\"; after the destructor the slot is " + (*(uint*)held != 0 ? "set" : "clear")
             + ", after NiSysFreeString " + (*(uint*)other != 0 ? "set" : "clear");
     }
 
@@ -119,7 +119,7 @@ internal static unsafe class Program
         rect[1] = 2;
         rect[2] = 4;
         rect[3] = 9;
-        return "rectangle 10,2 to 4,9: width " + Module1.eny((CniRect*)rect) + ", height " + Module1.enz((CniRect*)rect);
+        return "rectangle 10,2 to 4,9: width " + Module1.Width((CniRect*)rect) + ", height " + Module1.Height((CniRect*)rect);
     }
 
     private static string Sides(int* rect)
@@ -131,9 +131,9 @@ internal static unsafe class Program
     {
         int* client = (int*)Alloc(sizeof(CniClientRect)), frame = (int*)Alloc(sizeof(CniRect)), clientToo = (int*)Alloc(sizeof(CniRect));
         HWND__* window = (HWND__*)Window.Handle;
-        Module1.eoc((CniClientRect*)client, window);
-        Module1.eod((CniRect*)frame, window, false);
-        Module1.eod((CniRect*)clientToo, window, true);
+        Module1.ctor((CniClientRect*)client, window);
+        Module1.ctor((CniRect*)frame, window, false);
+        Module1.ctor((CniRect*)clientToo, window, true);
         return "window rectangles: client " + Sides(client) + " (again " + Sides(clientToo) + "), window " + Sides(frame);
     }
 
@@ -142,15 +142,15 @@ internal static unsafe class Program
         using (Graphics graphics = Window.CreateGraphics())
         {
             IntPtr hdc = graphics.GetHdc();
-            CniDC* dc = Module1.eoe((CniDC*)Alloc(sizeof(CniDC)), (int)hdc, true);
+            CniDC* dc = Module1.ctor((CniDC*)Alloc(sizeof(CniDC)), (int)hdc, true);
             int* rect = (int*)Alloc(sizeof(CniRect));
             rect[2] = 40;
             rect[3] = 40;
             // COLOR_HIGHLIGHT (13), then pure red (COLORREF 0x0000FF) beside it.
-            Module1.eoa(dc, (CniRect*)rect, 13);
+            Module1.FillSysColorRect(dc, (CniRect*)rect, 13);
             rect[0] = 40;
             rect[2] = 80;
-            Module1.eob(dc, (CniRect*)rect, 0x0000FF);
+            Module1.FillSolidRect(dc, (CniRect*)rect, 0x0000FF);
             graphics.ReleaseHdc(hdc);
             using (Bitmap shot = new Bitmap(80, 40))
             {
@@ -160,43 +160,43 @@ internal static unsafe class Program
                 }
                 return "solid fills: system colour 13 " + ColorTranslator.ToHtml(shot.GetPixel(20, 20)) + " (the system's "
                     + (shot.GetPixel(20, 20).ToArgb() == SystemColors.Highlight.ToArgb()) + "), given colour " + ColorTranslator.ToHtml(shot.GetPixel(60, 20))
-                    + ", delayed draw " + Module1.eog(dc);
+                    + ", delayed draw " + Module1.IsDelayDraw(dc);
             }
         }
     }
 
     internal static string DelayedDraws()
     {
-        std.al* list = Module1.epi((std.al*)Alloc(sizeof(std.al)));
+        std.al* list = Module1.ctor((std.al*)Alloc(sizeof(std.al)));
         std.si._Node* head = *(std.si._Node**)((byte*)list + 4);
         for (uint value = 1; value <= 3; value++)
         {
             // Link a new node before the head, as the list's push_back does.
-            std.si._Node* node = (std.si._Node*)Alloc(12), last = *Module1.eor(head);
-            *(uint*)Module1.epf(node) = value;
-            Module1.ept(Module1.eoo(node), &head);
-            Module1.ept(Module1.eor(node), &last);
-            Module1.eps(null, Module1.eoo(last), &node);
-            Module1.eps(null, Module1.eor(head), &node);
+            std.si._Node* node = (std.si._Node*)Alloc(12), last = *Module1._Prevnode(head);
+            *(uint*)Module1._Myval(node) = value;
+            Module1._Construct(Module1._Nextnode(node), &head);
+            Module1._Construct(Module1._Prevnode(node), &last);
+            Module1.construct(null, Module1._Nextnode(last), &node);
+            Module1.construct(null, Module1._Prevnode(head), &node);
             *(uint*)((byte*)list + 8) += 1;
         }
-        std.al.an* it = (std.al.an*)Alloc(8), end = Module1.epc(list, (std.al.an*)Alloc(8));
+        std.al.an* it = (std.al.an*)Alloc(8), end = Module1.end(list, (std.al.an*)Alloc(8));
         string walked = "";
-        for (Module1.eov(it, *Module1.eoo(head), list); Module1.epa((std.al.am*)it, (std.al.am*)end); )
+        for (Module1.ctor(it, *Module1._Nextnode(head), list); Module1.op_Inequality((std.al.am*)it, (std.al.am*)end); )
         {
             std.si._Node* node = *(std.si._Node**)((byte*)it + 4);
-            walked += " " + *(uint*)Module1.epf(node);
-            Module1.eow((std.al.am*)it, *Module1.eoo(node), list);
+            walked += " " + *(uint*)Module1._Myval(node);
+            Module1.ctor((std.al.am*)it, *Module1._Nextnode(node), list);
         }
-        bool atEnd = Module1.epb((std.al.am*)it, (std.al.am*)end);
-        Module1.eoj(list);
+        bool atEnd = Module1.op_Equality((std.al.am*)it, (std.al.am*)end);
+        Module1.dtor(list);
         return "delayed draws: walked" + walked + ", end reached " + atEnd + ", freed to head " + *(uint*)((byte*)list + 4) + " size " + *(uint*)((byte*)list + 8);
     }
 
     internal static std.fh* Text(string text)
     {
         std.fh* value = (std.fh*)Alloc(sizeof(std.fh));
-        Module1.gxe(value);
+        Module1._Tidy(value);
         for (int index = 0; index < text.Length; index++)
         {
             ((char*)((byte*)value + 4))[index] = text[index];
@@ -207,20 +207,20 @@ internal static unsafe class Program
 
     internal static string OptionContainers()
     {
-        std.kz* values = Module1.ewy((std.kz*)Alloc(sizeof(std.kz)));
-        bool reserved = Module1.ext(values, 3);
+        std.kz* values = Module1.ctor((std.kz*)Alloc(sizeof(std.kz)));
+        bool reserved = Module1._Buy(values, 3);
         byte* first = *(byte**)((byte*)values + 4);
-        Module1.ewq((CmxwOptionsDlg.StrVal*)first);
-        Module1.ewq((CmxwOptionsDlg.StrVal*)(first + 28));
+        Module1.ctor((CmxwOptionsDlg.StrVal*)first);
+        Module1.ctor((CmxwOptionsDlg.StrVal*)(first + 28));
         *(byte**)((byte*)values + 8) = first + 56;
-        Module1.ewz(values);
+        Module1.dtor(values);
         uint* tidy = (uint*)values;
-        string vector = "reserve 3 " + reserved + ", tidy " + tidy[1] + " " + tidy[2] + " " + tidy[3] + ", reserve 0 " + Module1.ext(values, 0);
+        string vector = "reserve 3 " + reserved + ", tidy " + tidy[1] + " " + tidy[2] + " " + tidy[3] + ", reserve 0 " + Module1._Buy(values, 0);
         byte* heads = Alloc(48), arg = Alloc(4);
-        Module1.eya((std.hu*)heads, (std.tx*)arg, null);
-        Module1.eyg((std.hv*)(heads + 12), (std.tx*)arg, null);
-        Module1.eyl((std.hw*)(heads + 24), (std.tx*)arg, null);
-        Module1.eyq((std.hx*)(heads + 36), (std.ty*)arg, null);
+        Module1.ctor((std.hu*)heads, (std.tx*)arg, null);
+        Module1.ctor((std.hv*)(heads + 12), (std.tx*)arg, null);
+        Module1.ctor((std.hw*)(heads + 24), (std.tx*)arg, null);
+        Module1.ctor((std.hx*)(heads + 36), (std.ty*)arg, null);
         int[] isNil = { 73, 61, 85, 17 };
         string maps = "";
         for (int map = 0; map < 4; map++)
@@ -231,10 +231,10 @@ internal static unsafe class Program
         uint low = 1, high = 2;
         ulong* iterator = (ulong*)Alloc(8);
         *iterator = ulong.MaxValue;
-        Module1.ezc((std.hu.iterator*)iterator);
-        return "option containers: " + vector + "; maps empty" + maps + "; \"abc\" < \"abd\" " + Module1.eye(null, Text("abc"), Text("abd"))
-            + ", key 1 < 2 " + Module1.eyu(null, (jg*)&low, (jg*)&high) + " " + Module1.fab((jg*)&low, (jg*)&high) + " " + Module1.fas((jh*)&high, (jh*)&low)
-            + "; max sizes " + Module1.ezi(null) + " " + Module1.ezn(null) + " " + Module1.ezs(null) + " " + Module1.ezx(null) + "; iterator at nothing " + (*iterator == 0);
+        Module1.ctor((std.hu.iterator*)iterator);
+        return "option containers: " + vector + "; maps empty" + maps + "; \"abc\" < \"abd\" " + Module1.op_FunctionCall(null, Text("abc"), Text("abd"))
+            + ", key 1 < 2 " + Module1.op_FunctionCall(null, (jg*)&low, (jg*)&high) + " " + Module1.op_LessThan((jg*)&low, (jg*)&high) + " " + Module1.op_LessThan((jh*)&high, (jh*)&low)
+            + "; max sizes " + Module1.max_size((std.hu*)heads) + " " + Module1.max_size((std.hv*)(heads + 12)) + " " + Module1.max_size((std.hw*)(heads + 24)) + " " + Module1.max_size((std.hx*)(heads + 36)) + "; iterator at nothing " + (*iterator == 0);
     }
 
     internal static string Holders()
@@ -243,38 +243,38 @@ internal static unsafe class Program
         *some = (uint)some;
         byte* info = Alloc(32), holder = Alloc(4), flag = Alloc(1);
         info[28] = 1;
-        Module1.epx((CmxUIItemInfo*)holder, (_mxUIItemInfo*)info);
+        Module1.ctor((CmxUIItemInfo*)holder, (_mxUIItemInfo*)info);
         flag[0] = 1;
-        Module1.epu((CMaxBOOL*)flag);
+        Module1.ctor((CMaxBOOL*)flag);
         CNIIM* item = (CNIIM*)Alloc(4);
         *(IntPtr*)item = Marshal.StringToBSTR("item");
-        Module1.ens(item);
-        return "holders: empty " + Module1.erb((ti*)none) + " " + Module1.eri((ru*)none) + " " + Module1.erj((rq*)none) + " " + Module1.etc((tn*)none)
-            + ", held " + Module1.erb((ti*)some) + " " + Module1.eri((ru*)some) + " " + Module1.erj((rq*)some) + " " + Module1.etc((tn*)some)
-            + " gives it back " + (Module1.erc((ti*)some) == some) + "; item info flags " + info[28] + " kept " + (*(byte**)holder == info)
-            + "; provider " + (Module1.epw(null) == Module1.epw(null) && Module1.epw(null) != null) + "; bool " + flag[0] + "; item released " + (*(uint*)item == 0);
+        Module1.dtor(item);
+        return "holders: empty " + Module1.op_Implicit((ti*)none) + " " + Module1.op_Implicit((ru*)none) + " " + Module1.op_Implicit((rq*)none) + " " + Module1.op_Implicit((tn*)none)
+            + ", held " + Module1.op_Implicit((ti*)some) + " " + Module1.op_Implicit((ru*)some) + " " + Module1.op_Implicit((rq*)some) + " " + Module1.op_Implicit((tn*)some)
+            + " gives it back " + (Module1.op_MemberSelection((ti*)some) == some) + "; item info flags " + info[28] + " kept " + (*(byte**)holder == info)
+            + "; provider " + (Module1.GetProvider(null) == Module1.GetProvider(null) && Module1.GetProvider(null) != null) + "; bool " + flag[0] + "; item released " + (*(uint*)item == 0);
     }
 
     internal static string EventViewerTool()
     {
-        CmxwEventViewer* tool = Module1.eqm((CmxwEventViewer*)Alloc(sizeof(CmxwEventViewer)));
+        CmxwEventViewer* tool = Module1.ctor((CmxwEventViewer*)Alloc(sizeof(CmxwEventViewer)));
         ImxwToolViewsContainer* container = (ImxwToolViewsContainer*)Alloc(4);
         IUnknown* views;
-        Module1.eqo((CmxwEventViewer*)((byte*)tool + 4), container, null, &views);
+        Module1.CreateToolViews((CmxwEventViewer*)((byte*)tool + 4), container, null, &views);
         bool kept = *(void**)((byte*)views + 4) == tool && *(void**)((byte*)views + 8) == container && *(void**)((byte*)views + 124) == tool;
-        CmxwEventView* view = Module1.eqp((CmxwEventView*)Alloc(sizeof(CmxwEventView)));
-        Viewer = (EventViewer)Module1.emz(*(Microsoft.VisualC.MFC.CWinFormsControlSite**)((byte*)view + 232));
+        CmxwEventView* view = Module1.ctor((CmxwEventView*)Alloc(sizeof(CmxwEventView)));
+        Viewer = (EventViewer)Module1.GetControl(*(Microsoft.VisualC.MFC.CWinFormsControlSite**)((byte*)view + 232));
         Viewer.Dock = DockStyle.Bottom;
         Viewer.Height = 100;
         Window.Controls.Add(Viewer);
-        Module1.eqr(tool, view);
+        Module1.SetView(tool, view);
         Viewer.AppendText("plug-in loaded\r\noptions read");
         int shown = Viewer.Lines.Length;
         int before = Host.Codes.Count;
-        Module1.eqt(tool);
+        Module1.Clear(tool);
         int after = Viewer.Lines.Length;
-        Module1.equ(tool, false);
-        Module1.equ(tool, true);
+        Module1.OnShow(tool, false);
+        Module1.OnShow(tool, true);
         Viewer.AppendText("events cleared and shown again");
         return "event viewer: views keep the tool " + kept + ", " + shown + " event lines shown, " + after + " after refresh; host got "
             + string.Join(" ", Host.Codes.GetRange(before, Host.Codes.Count - before));
@@ -283,12 +283,12 @@ internal static unsafe class Program
     /// <summary>Creates an options dialog, puts its OptionsDlg into the form and opens it.</summary>
     internal static CmxwOptionsDlg* OpenDialog(Form form)
     {
-        CmxwOptionsDlg* dialog = Module1.ewh((CmxwOptionsDlg*)Alloc(sizeof(CmxwOptionsDlg)));
+        CmxwOptionsDlg* dialog = Module1.ctor((CmxwOptionsDlg*)Alloc(sizeof(CmxwOptionsDlg)));
         OptionsDlg view = (OptionsDlg)((GCHandle)new IntPtr(*(int*)((byte*)dialog + 200))).Target;
         view.Dock = DockStyle.Fill;
         form.Controls.Add(view);
         view.BringToFront();
-        Module1.ewi(dialog);
+        Module1.OnInitDialog(dialog);
         return dialog;
     }
 
@@ -317,13 +317,13 @@ internal static unsafe class Program
         Form form = new Form();
         form.Show();
         CmxwOptionsDlg* dialog = OpenDialog(form);
-        string line = "options dialog: shown" + Shown(form) + " with " + Module1.ewo(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_Double)
-            + ", " + Module1.ewo(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_String) + ", " + Module1.ewo(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_Int32)
-            + ", observer " + (Module1.ewl(dialog) == DotNetObserver.GetObserver(2));
+        string line = "options dialog: shown" + Shown(form) + " with " + Module1.GetConverterName(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_Double)
+            + ", " + Module1.GetConverterName(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_String) + ", " + Module1.GetConverterName(dialog, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074.PVT_Int32)
+            + ", observer " + (Module1.GetObserver(dialog) == DotNetObserver.GetObserver(2));
         Edit(form, 2, "7");
         Click(form, "ok");
         line += "; Count 7 then OK: " + form.DialogResult + ", host " + HostValues();
-        Module1.eww(dialog);
+        Module1.OnDestroy(dialog);
         form.Close();
         form = new Form();
         form.Show();
@@ -333,7 +333,7 @@ internal static unsafe class Program
         line += "; Zoom 2.5 then Restore Defaults shows" + Shown(form);
         Click(form, "cancel");
         line += ", then Cancel: " + form.DialogResult + ", host " + HostValues();
-        Module1.eww(dialog);
+        Module1.OnDestroy(dialog);
         form.Close();
         return line + "; closed and detached, view disposed " + ((Control)((GCHandle)new IntPtr(*(int*)((byte*)dialog + 200))).Target).IsDisposed;
     }

@@ -14,7 +14,7 @@ internal unsafe partial class Module1
     /// above sorts before 0x00.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eni(MaxCmdKey* self, MaxCmdKey* rhs)
+    internal static bool op_LessThan(MaxCmdKey* self, MaxCmdKey* rhs)
     {
         sbyte* left = (sbyte*)self;
         sbyte* right = (sbyte*)rhs;
@@ -33,40 +33,40 @@ internal unsafe partial class Module1
         return *(uint*)((byte*)self + 20) < *(uint*)((byte*)rhs + 20);
     }
 
-    internal static ImxwTask7* enk(sf* self)
+    internal static ImxwTask7* op_MemberSelection(sf* self)
     {
         return *(ImxwTask7**)self;
     }
 
-    internal static ImxwEBlock* eno(dd* self)
+    internal static ImxwEBlock* op_MemberSelection(dd* self)
     {
         return *(ImxwEBlock**)self;
     }
 
-    internal static char** enp(CniBStr* self)
+    internal static char** op_AddressOf(CniBStr* self)
     {
         return (char**)self;
     }
 
-    internal static void enq(CniBStr* self)
+    internal static void dtor(CniBStr* self)
     {
         uint str;
         str = *(uint*)self;
         if (str != 0)
         {
-            // The first field is freed only when it is non-zero. It is not cleared here, so enq
-            // must not be called twice on the same value.
+            // The first field is freed only when it is non-zero. It is not cleared here, so the
+            // destructor must not be called twice on the same value.
             SysFreeString(str);
         }
     }
 
-    internal static CniBStr* enr(CniBStr* self)
+    internal static CniBStr* ctor(CniBStr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static void ens(CNIIM* self)
+    internal static void dtor(CNIIM* self)
     {
         NIIMCleanup((NIIM*)self);
     }
@@ -82,12 +82,12 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static ImxwEBlock* env(dd* self)
+    internal static ImxwEBlock* op_PointerDereference(dd* self)
     {
         return *(ImxwEBlock**)self;
     }
 
-    internal static int eny(CniRect* self)
+    internal static int Width(CniRect* self)
     {
         // Width is taken as an absolute value, so a rectangle with left 10 and right 4 still gives
         // 6.
@@ -99,13 +99,13 @@ internal unsafe partial class Module1
         return Math.Abs(_X);
     }
 
-    internal static int enz(CniRect* self)
+    internal static int Height(CniRect* self)
     {
         // Height uses the top at +4 and the bottom at +12, made positive the same way as width.
         return Math.Abs(*(int*)((byte*)self + 12) - *(int*)((byte*)self + 4));
     }
 
-    internal static void eoa(CniDC* self, CniRect* rect, int index)
+    internal static void FillSysColorRect(CniDC* self, CniRect* rect, int index)
     {
         uint color;
         // The system colour index is resolved on each call, so the fill follows the current system
@@ -118,19 +118,19 @@ internal unsafe partial class Module1
         ExtTextOutW(*(int*)((byte*)self + 4), 0, 0, 2, (tagRECT*)rect, 0, 0, 0);
     }
 
-    internal static void eob(CniDC* self, CniRect* rect, uint color)
+    internal static void FillSolidRect(CniDC* self, CniRect* rect, uint color)
     {
         SetBkColor(*(int*)((byte*)self + 4), color);
         ExtTextOutW(*(int*)((byte*)self + 4), 0, 0, 2, (tagRECT*)rect, 0, 0, 0);
     }
 
-    internal static CniClientRect* eoc(CniClientRect* self, HWND__* window)
+    internal static CniClientRect* ctor(CniClientRect* self, HWND__* window)
     {
         GetClientRect(window, (tagRECT*)self);
         return self;
     }
 
-    internal static CniRect* eod(CniRect* self, HWND__* window, [MarshalAs(UnmanagedType.U1)] bool clientRect)
+    internal static CniRect* ctor(CniRect* self, HWND__* window, [MarshalAs(UnmanagedType.U1)] bool clientRect)
     {
         // Client coordinates start at 0,0; window coordinates are in screen space and include the
         // frame.
@@ -146,49 +146,49 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eog(CniDC* self)
+    internal static bool IsDelayDraw(CniDC* self)
     {
         return *(byte*)((byte*)self + 8) != 0;
     }
 
-    internal static void eoj(std.al* self)
+    internal static void dtor(std.al* self)
     {
-        eok(self);
+        _Tidy(self);
     }
 
-    internal static void eom(std.sh* self, std.si._Node* _Ptr)
-    {
-    }
-
-    internal static void eon(std.si._Node* _Ptr)
+    internal static void destroy(std.sh* self, std.si._Node* _Ptr)
     {
     }
 
-    internal static std.si._Node** eoo(std.si._Node* _Pnode)
+    internal static void _Destroy(std.si._Node* _Ptr)
+    {
+    }
+
+    internal static std.si._Node** _Nextnode(std.si._Node* _Pnode)
     {
         return (std.si._Node**)_Pnode;
     }
 
-    internal static void eop(std.sj* self, std.si._Node** _Ptr)
+    internal static void destroy(std.sj* self, std.si._Node** _Ptr)
     {
     }
 
-    internal static void eoq(std.si._Node** _Ptr)
+    internal static void _Destroy(std.si._Node** _Ptr)
     {
     }
 
-    internal static std.si._Node** eor(std.si._Node* _Pnode)
+    internal static std.si._Node** _Prevnode(std.si._Node* _Pnode)
     {
         return (std.si._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static void eos(std.sh* self, std.si._Node* _Ptr, uint count)
+    internal static void deallocate(std.sh* self, std.si._Node* _Ptr, uint count)
     {
         // The count is ignored; the node is released as a single allocation.
         delete((void*)_Ptr);
     }
 
-    internal static std.al.an* eov(std.al.an* self, std.si._Node* _Pnode, std.al* _Plist)
+    internal static std.al.an* ctor(std.al.an* self, std.si._Node* _Pnode, std.al* _Plist)
     {
         *(uint*)self = 0;
         *(void**)((byte*)self + 4) = _Pnode;
@@ -202,7 +202,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.al.am* eow(std.al.am* self, std.si._Node* _Pnode, std.al* _Plist)
+    internal static std.al.am* ctor(std.al.am* self, std.si._Node* _Pnode, std.al* _Plist)
     {
         *(uint*)self = 0;
         *(void**)((byte*)self + 4) = _Pnode;
@@ -214,14 +214,14 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.sk* eox(std.sk* self)
+    internal static std.sk* ctor(std.sk* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool epa(std.al.am* self, std.al.am* _Right)
+    internal static bool op_Inequality(std.al.am* self, std.al.am* _Right)
     {
         uint list;
         list = *(uint*)self;
@@ -236,7 +236,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool epb(std.al.am* self, std.al.am* _Right)
+    internal static bool op_Equality(std.al.am* self, std.al.am* _Right)
     {
         uint list;
         list = *(uint*)self;
@@ -247,75 +247,75 @@ internal unsafe partial class Module1
         return (byte)(*(uint*)((byte*)self + 4) == *(uint*)((byte*)_Right + 4) ? 1 : 0) != 0;
     }
 
-    internal static std.al.an* epc(std.al* self, std.al.an* result)
+    internal static std.al.an* end(std.al* self, std.al.an* result)
     {
         *(uint*)((byte*)result + 4) = *(uint*)((byte*)self + 4);
         *(void**)result = self;
         return result;
     }
 
-    internal static CniDCDelayDraw** epf(std.si._Node* _Pnode)
+    internal static CniDCDelayDraw** _Myval(std.si._Node* _Pnode)
     {
         return (CniDCDelayDraw**)((byte*)_Pnode + 8);
     }
 
-    internal static std.al* epi(std.al* self)
+    internal static std.al* ctor(std.al* self)
     {
-        *(void**)((byte*)self + 4) = epp(self);
+        *(void**)((byte*)self + 4) = _Buyheadnode(self);
         *(uint*)((byte*)self + 8) = 0;
         return self;
     }
 
-    internal static std.sl* epj(std.sl* self, std.sm* _Al)
+    internal static std.sl* ctor(std.sl* self, std.sm* _Al)
     {
         return self;
     }
 
-    internal static std.sq* epk(std.sq* self, std.sm* _Al)
+    internal static std.sq* ctor(std.sq* self, std.sm* _Al)
     {
         return self;
     }
 
-    internal static std.si* epl(std.si* self, std.sm* _Al)
+    internal static std.si* ctor(std.si* self, std.sm* _Al)
     {
         return self;
     }
 
-    internal static std.sh* epm(std.sh* self, std.sm* source)
+    internal static std.sh* ctor(std.sh* self, std.sm* source)
     {
         return self;
     }
 
-    internal static std.sj* epn(std.sj* self, std.sm* source)
+    internal static std.sj* ctor(std.sj* self, std.sm* source)
     {
         return self;
     }
 
     [SpecialName]
-    internal static std.sm* epo(std.sm* self, std.sm* source)
+    internal static std.sm* op_Assign(std.sm* self, std.sm* source)
     {
         return self;
     }
 
-    internal static std.sm* epo(std.sm* self)
+    internal static std.sm* ctor(std.sm* self)
     {
         return self;
     }
 
-    internal static void eps(std.sj* self, std.si._Node** _Ptr, std.si._Node** _Val)
+    internal static void construct(std.sj* self, std.si._Node** _Ptr, std.si._Node** _Val)
     {
         // A null slot is skipped rather than written.
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static void ept(std.si._Node** _Ptr, std.si._Node** _Val)
+    internal static void _Construct(std.si._Node** _Ptr, std.si._Node** _Val)
     {
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static CMaxBOOL* epu(CMaxBOOL* self)
+    internal static CMaxBOOL* ctor(CMaxBOOL* self)
     {
         *(byte*)self = 0;
         return self;
@@ -325,51 +325,51 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static CmxProvider* epw(CmxItemUITearoff* self)
+    internal static CmxProvider* GetProvider(CmxItemUITearoff* self)
     {
-        return hgk(0);
+        return GetModuleProvider(0);
     }
 
-    internal static CmxUIItemInfo* epx(CmxUIItemInfo* self, _mxUIItemInfo* info)
+    internal static CmxUIItemInfo* ctor(CmxUIItemInfo* self, _mxUIItemInfo* info)
     {
         *(void**)self = info;
         *(uint*)((byte*)info + 28) = *(uint*)((byte*)info + 28) | 2;
         return self;
     }
 
-    internal static CniTiming* eqa(CniTiming* self, char* name, [MarshalAs(UnmanagedType.U1)] bool on, [MarshalAs(UnmanagedType.U1)] bool enabled)
+    internal static CniTiming* ctor(CniTiming* self, char* name, [MarshalAs(UnmanagedType.U1)] bool on, [MarshalAs(UnmanagedType.U1)] bool enabled)
     {
         return self;
     }
 
-    internal static void eqb(CniTiming* self)
+    internal static void dtor(CniTiming* self)
     {
     }
 
-    internal static ImxwNotifyTarget* eqk(ImxwNotifyTarget* self)
+    internal static ImxwNotifyTarget* ctor(ImxwNotifyTarget* self)
     {
         return self;
     }
 
-    internal static int eqo(CmxwEventViewer* self, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews)
+    internal static int CreateToolViews(CmxwEventViewer* self, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews)
     {
         CmxwEventViewer* tool;
         oq* views;
-        views = esq(outer, toolViews);
+        views = CreateInstance(outer, toolViews);
         // The incoming pointer is 4 bytes into the event viewer object, so stepping back gives the
         // start of the whole object.
         tool = (CmxwEventViewer*)((byte*)self - 4);
-        hib((CmxwToolViews*)views, (CmxwTool*)tool, container);
+        Init((CmxwToolViews*)views, (CmxwTool*)tool, container);
         *(void**)((byte*)views + 124) = tool;
         return 0;
     }
 
-    internal static void eqr(CmxwEventViewer* self, CmxwEventView* view)
+    internal static void SetView(CmxwEventViewer* self, CmxwEventView* view)
     {
         *(void**)((byte*)self + 52) = view;
     }
 
-    internal static void eqt(CmxwEventViewer* self)
+    internal static void Clear(CmxwEventViewer* self)
     {
         CmxwEventView* view;
         Microsoft.VisualC.MFC.CWinFormsControlSite* site;
@@ -385,50 +385,50 @@ internal unsafe partial class Module1
                 Control control = null;
                 if (site != null)
                 {
-                    control = emz(site);
+                    control = GetControl(site);
                 }
                 ((EventViewer)control).Clear();
             }
         }
         // The same code, 219, is sent when the viewer becomes visible, so both paths refresh the
         // same way.
-        eqx(self, 219);
+        NotifyHost(self, 219);
     }
 
-    internal static void equ(CmxwEventViewer* self, [MarshalAs(UnmanagedType.U1)] bool visible)
+    internal static void OnShow(CmxwEventViewer* self, [MarshalAs(UnmanagedType.U1)] bool visible)
     {
         // Hiding the viewer sends nothing.
         if (visible)
         {
-            eqx(self, 219);
+            NotifyHost(self, 219);
         }
     }
 
-    internal static jc* eig(jc* self)
+    internal static jc* ctor(jc* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static rn* ein(rn* self)
+    internal static rn* ctor(rn* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxwETool** eqy(rn* self)
+    internal static ImxwETool** op_AddressOf(rn* self)
     {
         return (ImxwETool**)self;
     }
 
-    internal static ti* eqz(ti* self)
+    internal static ti* ctor(ti* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool erb(ti* self)
+    internal static bool op_Implicit(ti* self)
     {
         int result;
         if (*(uint*)self == 0)
@@ -442,29 +442,29 @@ internal unsafe partial class Module1
         return (byte)result != 0;
     }
 
-    internal static ImxwBaseInfo* erc(ti* self)
+    internal static ImxwBaseInfo* op_MemberSelection(ti* self)
     {
         return *(ImxwBaseInfo**)self;
     }
 
-    internal static ImxwBaseInfo** erd(ti* self)
+    internal static ImxwBaseInfo** op_AddressOf(ti* self)
     {
         return (ImxwBaseInfo**)self;
     }
 
-    internal static ro* ere(ro* self)
+    internal static ro* ctor(ro* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxServerSite** erf(ro* self)
+    internal static ImxServerSite** op_AddressOf(ro* self)
     {
         return (ImxServerSite**)self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eri(ru* self)
+    internal static bool op_Implicit(ru* self)
     {
         int result;
         if (*(uint*)self == 0)
@@ -479,7 +479,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool erj(rq* self)
+    internal static bool op_Implicit(rq* self)
     {
         int result;
         if (*(uint*)self == 0)
@@ -493,57 +493,57 @@ internal unsafe partial class Module1
         return (byte)result != 0;
     }
 
-    internal static void erl(oq* self, CmxwEventViewer* tool, ImxwToolViewsContainer* container)
+    internal static void Init(oq* self, CmxwEventViewer* tool, ImxwToolViewsContainer* container)
     {
-        hib((CmxwToolViews*)self, (CmxwTool*)tool, container);
+        Init((CmxwToolViews*)self, (CmxwTool*)tool, container);
         *(void**)((byte*)self + 124) = tool;
     }
 
-    internal static tg* esb(tg* self)
+    internal static tg* ctor(tg* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxwPluginManager** esd(tg* self)
+    internal static ImxwPluginManager** op_AddressOf(tg* self)
     {
         return (ImxwPluginManager**)self;
     }
 
-    internal static ImxwPluginManager6* esg(tj* self)
+    internal static ImxwPluginManager6* op_MemberSelection(tj* self)
     {
         return *(ImxwPluginManager6**)self;
     }
 
-    internal static th* esi(th* self)
+    internal static th* ctor(th* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static CmxwUserOption* esl(th* self)
+    internal static CmxwUserOption* op_MemberSelection(th* self)
     {
         return *(CmxwUserOption**)self;
     }
 
-    internal static jh* esm(jh* self)
+    internal static jh* ctor(jh* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxwUpdateHint6* est(tk* self)
+    internal static ImxwUpdateHint6* op_MemberSelection(tk* self)
     {
         return *(ImxwUpdateHint6**)self;
     }
 
-    internal static ImxwContainer2* esx(tl* self)
+    internal static ImxwContainer2* op_MemberSelection(tl* self)
     {
         return *(ImxwContainer2**)self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool etc(tn* self)
+    internal static bool op_Implicit(tn* self)
     {
         int result;
         if (*(uint*)self == 0)
@@ -557,7 +557,7 @@ internal unsafe partial class Module1
         return (byte)result != 0;
     }
 
-    internal static ImxwEBase* etd(tn* self)
+    internal static ImxwEBase* op_MemberSelection(tn* self)
     {
         return *(ImxwEBase**)self;
     }
@@ -567,26 +567,26 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static void etz(tp* self)
+    internal static void dtor(tp* self)
     {
     }
 
-    internal static IUnknown* evs(CmxwToolViews* self)
+    internal static IUnknown* GetUnknown(CmxwToolViews* self)
     {
         return (IUnknown*)self;
     }
 
-    internal static ImxwContainer* ewa(ru* self)
+    internal static ImxwContainer* op_MemberSelection(ru* self)
     {
         return *(ImxwContainer**)self;
     }
 
-    internal static ImxwContainer* ewb(ru* self)
+    internal static ImxwContainer* op_PointerDereference(ru* self)
     {
         return *(ImxwContainer**)self;
     }
 
-    internal static void ewi(CmxwOptionsDlg* self)
+    internal static void OnInitDialog(CmxwOptionsDlg* self)
     {
         msclr.delegate_map.@internal.ii* delegateMap;
         DotNetObserver observer;
@@ -594,28 +594,28 @@ internal unsafe partial class Module1
         // The delegate map sits at offset +204 of the dialog and the managed OptionsDlg handle at
         // +200.
         delegateMap = (msclr.delegate_map.@internal.ii*)((byte*)self + 204);
-        // The batch-change handler is attached to the shared observer with id 2; eww detaches it
-        // again using the same id and the same proxy.
-        observer.SetValues += new BatchPropertySpecEventHandler(exb(delegateMap, self).OnBatchChanges);
+        // The batch-change handler is attached to the shared observer with id 2; OnDestroy detaches
+        // it again using the same id and the same proxy.
+        observer.SetValues += new BatchPropertySpecEventHandler(get_proxy(delegateMap, self).OnBatchChanges);
         GCHandle observerHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
         ((OptionsDlg)observerHandle.Target).Observer = observer;
         GCHandle okHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)okHandle.Target).OnOK += new EventHandler(exb(delegateMap, self).OnViewOK);
+        ((OptionsDlg)okHandle.Target).OnOK += new EventHandler(get_proxy(delegateMap, self).OnViewOK);
         GCHandle cancelHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)cancelHandle.Target).OnCancel += new EventHandler(exb(delegateMap, self).OnViewCancel);
+        ((OptionsDlg)cancelHandle.Target).OnCancel += new EventHandler(get_proxy(delegateMap, self).OnViewCancel);
         GCHandle restoreHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)restoreHandle.Target).OnRestoreDefaults += new EventHandler(exb(delegateMap, self).OnViewRestoreDefaults);
-        // ewj runs only after every handler is attached, so events it raises already reach the
-        // proxy.
-        ewj(self);
+        ((OptionsDlg)restoreHandle.Target).OnRestoreDefaults += new EventHandler(get_proxy(delegateMap, self).OnViewRestoreDefaults);
+        // LoadValues runs only after every handler is attached, so events it raises already reach
+        // the proxy.
+        LoadValues(self);
     }
 
-    internal static DotNetObserver ewl(CmxwOptionsDlg* self)
+    internal static DotNetObserver GetObserver(CmxwOptionsDlg* self)
     {
         return DotNetObserver.GetObserver(2);
     }
 
-    internal static string ewo(CmxwOptionsDlg* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074 type)
+    internal static string GetConverterName(CmxwOptionsDlg* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0074 type)
     {
         string converter;
         converter = null;
@@ -637,33 +637,33 @@ internal unsafe partial class Module1
         return converter;
     }
 
-    internal static CmxwOptionsDlg.StrVal* ewq(CmxwOptionsDlg.StrVal* self)
+    internal static CmxwOptionsDlg.StrVal* ctor(CmxwOptionsDlg.StrVal* self)
     {
-        gxe((std.fh*)self);
+        _Tidy((std.fh*)self);
         return self;
     }
 
-    internal static void ewt(CmxwOptionsDlg* self, object sender, EventArgs args)
+    internal static void OnRestoreDefaults(CmxwOptionsDlg* self, object sender, EventArgs args)
     {
         *(byte*)((byte*)self + 264) = 1;
-        ewj(self);
+        LoadValues(self);
     }
 
-    internal static void ewv(CmxwOptionsDlg* self)
+    internal static void OnCancel(CmxwOptionsDlg* self)
     {
-        hja((CDialog*)self);
+        OnCancel((CDialog*)self);
     }
 
-    internal static void eww(CmxwOptionsDlg* self)
+    internal static void OnDestroy(CmxwOptionsDlg* self)
     {
-        // Removal finds the handler because exb returns the same cached proxy that ewi subscribed,
-        // so the delegates compare equal; it runs before her so the observer holds no handler for
-        // a window being torn down.
-        DotNetObserver.GetObserver(2).SetValues -= new BatchPropertySpecEventHandler(exb((msclr.delegate_map.@internal.ii*)((byte*)self + 204), self).OnBatchChanges);
-        her((CWnd*)self);
+        // Removal finds the handler because get_proxy returns the same cached proxy that OnInitDialog
+        // subscribed, so the delegates compare equal; it runs before CWnd's OnDestroy so the observer
+        // holds no handler for a window being torn down.
+        DotNetObserver.GetObserver(2).SetValues -= new BatchPropertySpecEventHandler(get_proxy((msclr.delegate_map.@internal.ii*)((byte*)self + 204), self).OnBatchChanges);
+        OnDestroy((CWnd*)self);
     }
 
-    internal static std.kz* ewy(std.kz* self)
+    internal static std.kz* ctor(std.kz* self)
     {
         *(uint*)((byte*)self + 4) = 0;
         *(uint*)((byte*)self + 8) = 0;
@@ -671,20 +671,20 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void ewz(std.kz* self)
+    internal static void dtor(std.kz* self)
     {
-        exu(self);
+        _Tidy(self);
     }
 
-    internal static CmxwOptionsDlg.delegate_proxy_type exb(msclr.delegate_map.@internal.ii* self, CmxwOptionsDlg* pNativeTarget)
+    internal static CmxwOptionsDlg.delegate_proxy_type get_proxy(msclr.delegate_map.@internal.ii* self, CmxwOptionsDlg* pNativeTarget)
     {
-        // The delegate map keeps a GCHandle at offset +4, created by exx with a null target, and
-        // the proxy is built lazily on first use.
+        // The delegate map keeps a GCHandle at offset +4, created by its gcroot's ctor with a null
+        // target, and the proxy is built lazily on first use.
         GCHandle handle = (GCHandle)new IntPtr(*(int*)((byte*)self + 4));
         if (handle.Target == null)
         {
             // One proxy is bound to this native dialog and then reused, so every event hooked
-            // through exb shares the same target object.
+            // through get_proxy shares the same target object.
             CmxwOptionsDlg.delegate_proxy_type proxy = new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget);
             GCHandle storeHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 4));
             storeHandle.Target = proxy;
@@ -695,13 +695,13 @@ internal unsafe partial class Module1
         return (CmxwOptionsDlg.delegate_proxy_type)resultHandle.Target;
     }
 
-    internal static jh* exl(jg* self)
+    internal static jh* op_Implicit(jg* self)
     {
         return (jh*)self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ext(std.kz* self, uint _Capacity)
+    internal static bool _Buy(std.kz* self, uint _Capacity)
     {
         std.fh* buffer;
         *(uint*)((byte*)self + 4) = 0;
@@ -713,22 +713,22 @@ internal unsafe partial class Module1
         {
             return false;
         }
-        // Cap that ext enforces; 153391689 elements of 28 bytes each is 4294967292 bytes, so the
+        // Cap that _Buy enforces; 153391689 elements of 28 bytes each is 4294967292 bytes, so the
         // end-of-storage offset in a 32-bit address space cannot wrap.
         if (153391689 < _Capacity)
         {
-            dgr();
+            _Xlen();
         }
         // The three pointers are zeroed before this allocation, so the vector is left empty rather
         // than half-built if the allocation or the size check does not return.
-        buffer = dgt((std.lb*)self, _Capacity);
+        buffer = allocate((std.lb*)self, _Capacity);
         *(void**)((byte*)self + 4) = buffer;
         *(void**)((byte*)self + 8) = buffer;
         *(void**)((byte*)self + 12) = (byte*)buffer + (int)_Capacity * 28;
         return true;
     }
 
-    internal static void exu(std.kz* self)
+    internal static void _Tidy(std.kz* self)
     {
         std.fh* current, last;
         std.fh* first;
@@ -736,14 +736,14 @@ internal unsafe partial class Module1
         if (first != null)
         {
             // Only the range from first up to last (offset +8) holds live elements; slots between
-            // last and end of storage (+12) were never constructed, so they get no gxf call.
+            // last and end of storage (+12) were never constructed, so they are not destroyed.
             last = *(std.fh**)((byte*)self + 8);
             current = first;
             if (current != last)
             {
                 do
                 {
-                    gxf(current);
+                    dtor(current);
                     current = (std.fh*)((byte*)current + 28);
                 }
                 while (current != last);
@@ -757,51 +757,51 @@ internal unsafe partial class Module1
         *(uint*)((byte*)self + 12) = 0;
     }
 
-    internal static std.ud* exv(std.ud* self, std.lb* _Al)
+    internal static std.ud* ctor(std.ud* self, std.lb* _Al)
     {
         return self;
     }
 
-    internal static std.lb* exw(std.lb* self)
+    internal static std.lb* ctor(std.lb* self)
     {
         return self;
     }
 
     [SpecialName]
-    internal static std.lb* exw(std.lb* self, std.lb* source)
+    internal static std.lb* op_Assign(std.lb* self, std.lb* source)
     {
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static ij* exx(ij* self)
+    internal static ij* ctor(ij* self)
     {
         IntPtr handle;
-        // Allocates a normal GCHandle that has no target yet; exb and exy later fill the target
-        // without reallocating the handle.
+        // Allocates a normal GCHandle that has no target yet; get_proxy and op_Assign later fill the
+        // target without reallocating the handle.
         handle = (IntPtr)GCHandle.Alloc((object)null);
         *(void**)self = handle.ToPointer();
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static ij* exy(ij* self, CmxwOptionsDlg.delegate_proxy_type t)
+    internal static ij* op_Assign(ij* self, CmxwOptionsDlg.delegate_proxy_type t)
     {
         GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
         handle.Target = t;
         return self;
     }
 
-    internal static std.fh* exz(std.ik._Node* _Pnode)
+    internal static std.fh* _Key(std.ik._Node* _Pnode)
     {
         return (std.fh*)((byte*)_Pnode + 16);
     }
 
-    internal static std.hu* eya(std.hu* self, std.tx* _Parg, std.ue* _Al)
+    internal static std.hu* ctor(std.hu* self, std.tx* _Parg, std.ue* _Al)
     {
         std.ik._Node* head;
         std.tx comparator = *_Parg;
-        head = ezk(self);
+        head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 73) = 1;
         *(void**)((byte*)head + 4) = head;
@@ -811,32 +811,32 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* eyc(std.jd* _Val)
+    internal static std.fh* _Kfn(std.jd* _Val)
     {
         return (std.fh*)_Val;
     }
 
-    internal static std.ue* eyd(std.ue* self)
+    internal static std.ue* ctor(std.ue* self)
     {
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eye(std.tx* self, std.fh* _Left, std.fh* _Right)
+    internal static bool op_FunctionCall(std.tx* self, std.fh* _Left, std.fh* _Right)
     {
-        return hiz(_Left, _Right);
+        return op_LessThan(_Left, _Right);
     }
 
-    internal static std.fh* eyf(std.io._Node* _Pnode)
+    internal static std.fh* _Key(std.io._Node* _Pnode)
     {
         return (std.fh*)((byte*)_Pnode + 12);
     }
 
-    internal static std.hv* eyg(std.hv* self, std.tx* _Parg, std.ul* _Al)
+    internal static std.hv* ctor(std.hv* self, std.tx* _Parg, std.ul* _Al)
     {
         std.io._Node* head;
         std.tx comparator = *_Parg;
-        head = ezp(self);
+        head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 61) = 1;
         *(void**)((byte*)head + 4) = head;
@@ -846,26 +846,26 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* eyi(std.je* _Val)
+    internal static std.fh* _Kfn(std.je* _Val)
     {
         return (std.fh*)_Val;
     }
 
-    internal static std.ul* eyj(std.ul* self)
+    internal static std.ul* ctor(std.ul* self)
     {
         return self;
     }
 
-    internal static std.fh* eyk(std.ir._Node* _Pnode)
+    internal static std.fh* _Key(std.ir._Node* _Pnode)
     {
         return (std.fh*)((byte*)_Pnode + 12);
     }
 
-    internal static std.hw* eyl(std.hw* self, std.tx* _Parg, std.us* _Al)
+    internal static std.hw* ctor(std.hw* self, std.tx* _Parg, std.us* _Al)
     {
         std.ir._Node* head;
         std.tx comparator = *_Parg;
-        head = ezu(self);
+        head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 85) = 1;
         *(void**)((byte*)head + 4) = head;
@@ -875,26 +875,26 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* eyn(std.jf* _Val)
+    internal static std.fh* _Kfn(std.jf* _Val)
     {
         return (std.fh*)_Val;
     }
 
-    internal static std.us* eyo(std.us* self)
+    internal static std.us* ctor(std.us* self)
     {
         return self;
     }
 
-    internal static jg* eyp(std.iv._Node* _Pnode)
+    internal static jg* _Key(std.iv._Node* _Pnode)
     {
         return (jg*)((byte*)_Pnode + 12);
     }
 
-    internal static std.hx* eyq(std.hx* self, std.ty* _Parg, std.uz* _Al)
+    internal static std.hx* ctor(std.hx* self, std.ty* _Parg, std.uz* _Al)
     {
         std.iv._Node* head;
         std.ty comparator = *_Parg;
-        head = ezz(self);
+        head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 17) = 1;
         *(void**)((byte*)head + 4) = head;
@@ -904,269 +904,269 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static jg* eys(jg* _Val)
+    internal static jg* _Kfn(jg* _Val)
     {
         return _Val;
     }
 
-    internal static std.uz* eyt(std.uz* self)
+    internal static std.uz* ctor(std.uz* self)
     {
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eyu(std.ty* self, jg* _Left, jg* _Right)
+    internal static bool op_FunctionCall(std.ty* self, jg* _Left, jg* _Right)
     {
         // Keys are compared as unsigned 32-bit values in the first field.
         return (byte)(*(uint*)_Left < *(uint*)_Right ? 1 : 0) != 0;
     }
 
-    internal static std.hx.iterator* eyw(std.hx.iterator* self)
+    internal static std.hx.iterator* ctor(std.hx.iterator* self)
     {
-        fat((std.hx.const_iterator*)self);
+        setNull((std.hx.const_iterator*)self);
         return self;
     }
 
-    internal static std.hv.iterator* eyz(std.hv.iterator* self)
+    internal static std.hv.iterator* ctor(std.hv.iterator* self)
     {
-        fau((std.hv.const_iterator*)self);
+        setNull((std.hv.const_iterator*)self);
         return self;
     }
 
-    internal static std.hu.iterator* ezc(std.hu.iterator* self)
+    internal static std.hu.iterator* ctor(std.hu.iterator* self)
     {
-        fav((std.hu.const_iterator*)self);
+        setNull((std.hu.const_iterator*)self);
         return self;
     }
 
-    internal static std.hw.iterator* ezf(std.hw.iterator* self)
+    internal static std.hw.iterator* ctor(std.hw.iterator* self)
     {
-        faw((std.hw.const_iterator*)self);
+        setNull((std.hw.const_iterator*)self);
         return self;
     }
 
-    internal static std.jd* ezh(std.ik._Node* _Pnode)
+    internal static std.jd* _Myval(std.ik._Node* _Pnode)
     {
         return (std.jd*)((byte*)_Pnode + 16);
     }
 
-    internal static uint ezi(std.hu* self)
+    internal static uint max_size(std.hu* self)
     {
         return 76695844;
     }
 
-    internal static std.vf* ezl(std.vf* self, std.tx* _Parg, std.ue* _Al)
+    internal static std.vf* ctor(std.vf* self, std.tx* _Parg, std.ue* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
     [SpecialName]
-    internal static std.ue* eyd(std.ue* self, std.ue* source)
+    internal static std.ue* op_Assign(std.ue* self, std.ue* source)
     {
         return self;
     }
 
-    internal static std.je* ezm(std.io._Node* _Pnode)
+    internal static std.je* _Myval(std.io._Node* _Pnode)
     {
         return (std.je*)((byte*)_Pnode + 12);
     }
 
-    internal static uint ezn(std.hv* self)
+    internal static uint max_size(std.hv* self)
     {
         return 89478485;
     }
 
-    internal static std.vg* ezq(std.vg* self, std.tx* _Parg, std.ul* _Al)
+    internal static std.vg* ctor(std.vg* self, std.tx* _Parg, std.ul* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
     [SpecialName]
-    internal static std.ul* eyj(std.ul* self, std.ul* source)
+    internal static std.ul* op_Assign(std.ul* self, std.ul* source)
     {
         return self;
     }
 
-    internal static std.jf* ezr(std.ir._Node* _Pnode)
+    internal static std.jf* _Myval(std.ir._Node* _Pnode)
     {
         return (std.jf*)((byte*)_Pnode + 12);
     }
 
-    internal static uint ezs(std.hw* self)
+    internal static uint max_size(std.hw* self)
     {
         return 59652323;
     }
 
-    internal static std.vh* ezv(std.vh* self, std.tx* _Parg, std.us* _Al)
+    internal static std.vh* ctor(std.vh* self, std.tx* _Parg, std.us* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
     [SpecialName]
-    internal static std.us* eyo(std.us* self, std.us* source)
+    internal static std.us* op_Assign(std.us* self, std.us* source)
     {
         return self;
     }
 
-    internal static jg* ezw(std.iv._Node* _Pnode)
+    internal static jg* _Myval(std.iv._Node* _Pnode)
     {
         return (jg*)((byte*)_Pnode + 12);
     }
 
-    internal static uint ezx(std.hx* self)
+    internal static uint max_size(std.hx* self)
     {
         return 1073741823;
     }
 
-    internal static std.vi* faa(std.vi* self, std.ty* _Parg, std.uz* _Al)
+    internal static std.vi* ctor(std.vi* self, std.ty* _Parg, std.uz* _Al)
     {
         std.ty comparator = *_Parg;
         return self;
     }
 
     [SpecialName]
-    internal static std.uz* eyt(std.uz* self, std.uz* source)
+    internal static std.uz* op_Assign(std.uz* self, std.uz* source)
     {
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool fab(jg* self, jg* other)
+    internal static bool op_LessThan(jg* self, jg* other)
     {
         return (byte)(*(uint*)self < *(uint*)other ? 1 : 0) != 0;
     }
 
-    internal static std.hx.const_iterator* fac(std.hx.const_iterator* self)
+    internal static std.hx.const_iterator* ctor(std.hx.const_iterator* self)
     {
-        fat(self);
+        setNull(self);
         return self;
     }
 
-    internal static std.hv.const_iterator* fad(std.hv.const_iterator* self)
+    internal static std.hv.const_iterator* ctor(std.hv.const_iterator* self)
     {
-        fau(self);
+        setNull(self);
         return self;
     }
 
-    internal static std.hu.const_iterator* fae(std.hu.const_iterator* self)
+    internal static std.hu.const_iterator* ctor(std.hu.const_iterator* self)
     {
-        fav(self);
+        setNull(self);
         return self;
     }
 
-    internal static std.hw.const_iterator* faf(std.hw.const_iterator* self)
+    internal static std.hw.const_iterator* ctor(std.hw.const_iterator* self)
     {
-        faw(self);
+        setNull(self);
         return self;
     }
 
-    internal static std.vj* fag(std.vj* self, std.tx* _Parg, std.ue* _Al)
+    internal static std.vj* ctor(std.vj* self, std.tx* _Parg, std.ue* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static uint fah(std.ue* self)
+    internal static uint max_size(std.ue* self)
     {
         return 76695844;
     }
 
-    internal static std.vk* faj(std.vk* self, std.tx* _Parg, std.ul* _Al)
+    internal static std.vk* ctor(std.vk* self, std.tx* _Parg, std.ul* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static uint fak(std.ul* self)
+    internal static uint max_size(std.ul* self)
     {
         return 89478485;
     }
 
-    internal static std.vl* fam(std.vl* self, std.tx* _Parg, std.us* _Al)
+    internal static std.vl* ctor(std.vl* self, std.tx* _Parg, std.us* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static uint fan(std.us* self)
+    internal static uint max_size(std.us* self)
     {
         return 59652323;
     }
 
-    internal static std.vm* fap(std.vm* self, std.ty* _Parg, std.uz* _Al)
+    internal static std.vm* ctor(std.vm* self, std.ty* _Parg, std.uz* _Al)
     {
         std.ty comparator = *_Parg;
         return self;
     }
 
-    internal static uint faq(std.uz* self)
+    internal static uint max_size(std.uz* self)
     {
         return 1073741823;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool fas(jh* self, jh* other)
+    internal static bool op_LessThan(jh* self, jh* other)
     {
         return (byte)(*(uint*)self < *(uint*)other ? 1 : 0) != 0;
     }
 
-    internal static std.ik* fbb(std.ik* self, std.tx* _Parg, std.ue* _Al)
+    internal static std.ik* ctor(std.ik* self, std.tx* _Parg, std.ue* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static void fbc(std.im* self, std.ik._Node** _Ptr, std.ik._Node** _Val)
+    internal static void construct(std.im* self, std.ik._Node** _Ptr, std.ik._Node** _Val)
     {
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static std.io* fbd(std.io* self, std.tx* _Parg, std.ul* _Al)
+    internal static std.io* ctor(std.io* self, std.tx* _Parg, std.ul* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static void fbe(std.iq* self, std.io._Node** _Ptr, std.io._Node** _Val)
+    internal static void construct(std.iq* self, std.io._Node** _Ptr, std.io._Node** _Val)
     {
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static std.ir* fbf(std.ir* self, std.tx* _Parg, std.us* _Al)
+    internal static std.ir* ctor(std.ir* self, std.tx* _Parg, std.us* _Al)
     {
         std.tx comparator = *_Parg;
         return self;
     }
 
-    internal static void fbg(std.iu* self, std.ir._Node** _Ptr, std.ir._Node** _Val)
+    internal static void construct(std.iu* self, std.ir._Node** _Ptr, std.ir._Node** _Val)
     {
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static std.iv* fbh(std.iv* self, std.ty* _Parg, std.uz* _Al)
+    internal static std.iv* ctor(std.iv* self, std.ty* _Parg, std.uz* _Al)
     {
         std.ty comparator = *_Parg;
         return self;
     }
 
-    internal static void fbi(std.ix* self, std.iv._Node** _Ptr, std.iv._Node** _Val)
+    internal static void construct(std.ix* self, std.iv._Node** _Ptr, std.iv._Node** _Val)
     {
         if (_Ptr != null)
             *(uint*)_Ptr = *(uint*)_Val;
     }
 
-    internal static std.uk* fbj(std.uk* self, std.tx _Parg)
+    internal static std.uk* ctor(std.uk* self, std.tx _Parg)
     {
         return self;
     }
 
-    internal static std.ur* fbk(std.ur* self, std.tx _Parg)
+    internal static std.ur* ctor(std.ur* self, std.tx _Parg)
     {
         return self;
     }

@@ -102,22 +102,22 @@ internal unsafe struct CmxwOptionsDlg
 
         internal void OnBatchChanges(object sender, BatchPropertySpecEventArgs args)
         {
-            Module1.ewm(target, sender, args);
+            Module1.OnBatchChanges(target, sender, args);
         }
 
         internal void OnViewOK(object sender, EventArgs args)
         {
-            Module1.ewu(target);
+            Module1.OnOK(target);
         }
 
         internal void OnViewCancel(object sender, EventArgs args)
         {
-            Module1.ewv(target);
+            Module1.OnCancel(target);
         }
 
         internal void OnViewRestoreDefaults(object sender, EventArgs args)
         {
-            Module1.ewt(target, sender, args);
+            Module1.OnRestoreDefaults(target, sender, args);
         }
     }
 }

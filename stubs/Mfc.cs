@@ -7,12 +7,12 @@ using System.Windows.Forms;
 // control's GCHandle is at +200; ending it sets the DialogResult of the form that shows the control.
 internal unsafe partial class Module1
 {
-    internal static void emy(Microsoft.VisualC.MFC.CWinFormsControlSite* self, Control control)
+    internal static void SetControl(Microsoft.VisualC.MFC.CWinFormsControlSite* self, Control control)
     {
         *(int*)self = (int)(IntPtr)GCHandle.Alloc(control);
     }
 
-    internal static Control emz(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
+    internal static Control GetControl(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
     {
         return (Control)((GCHandle)new IntPtr(*(int*)self)).Target;
     }
@@ -32,19 +32,19 @@ internal unsafe partial class Module1
     }
 
     // CDialog::OnCancel: ends the dialog with IDCANCEL.
-    internal static void hja(CDialog* self)
+    internal static void OnCancel(CDialog* self)
     {
         endDialog(self, DialogResult.Cancel);
     }
 
     // CDialog::OnOK: ends the dialog with IDOK.
-    internal static void hjb(CDialog* self)
+    internal static void OnOK(CDialog* self)
     {
         endDialog(self, DialogResult.OK);
     }
 
     // CWnd::OnDestroy: the window goes, and the control it shows with it.
-    internal static void her(CWnd* self)
+    internal static void OnDestroy(CWnd* self)
     {
         dialogControl(self).Dispose();
     }

@@ -22,7 +22,7 @@ public unsafe class JobTests
     [Fact]
     public void BStrHolderFreesAndOnlyNiSysFreeStringClears()
     {
-        Assert.Equal("bstr holder: held \"event log\"; after enq the slot is set, after NiSysFreeString clear", Program.BStrHolder());
+        Assert.Equal("bstr holder: held \"event log\"; after the destructor the slot is set, after NiSysFreeString clear", Program.BStrHolder());
     }
 
     [Fact]
@@ -83,8 +83,8 @@ public unsafe class JobTests
         byte* keys = Program.Alloc(2 * sizeof(MaxCmdKey));
         keys[15] = 1;
         *(uint*)(keys + 44) = 5;
-        Assert.False(Module1.eni((MaxCmdKey*)keys, (MaxCmdKey*)(keys + 24)));
-        Assert.True(Module1.eni((MaxCmdKey*)(keys + 24), (MaxCmdKey*)keys));
+        Assert.False(Module1.op_LessThan((MaxCmdKey*)keys, (MaxCmdKey*)(keys + 24)));
+        Assert.True(Module1.op_LessThan((MaxCmdKey*)(keys + 24), (MaxCmdKey*)keys));
     }
 
     [Fact]
@@ -92,23 +92,23 @@ public unsafe class JobTests
     {
         std.kz* values = (std.kz*)Program.Alloc(sizeof(std.kz));
         *(uint*)((byte*)values + 4) = 1;
-        Assert.False(Module1.ext(values, 0));
+        Assert.False(Module1._Buy(values, 0));
         Assert.Equal(0u, *(uint*)((byte*)values + 4));
-        Assert.Equal("vector<T> too long", Assert.Throws<InvalidOperationException>(() => Module1.ext(values, 153391690)).Message);
+        Assert.Equal("vector<T> too long", Assert.Throws<InvalidOperationException>(() => Module1._Buy(values, 153391690)).Message);
     }
 
     [Fact]
     public void ListIteratorsOfNoListOrTwoListsAreInvalid()
     {
-        std.al* one = Module1.epi((std.al*)Program.Alloc(sizeof(std.al))), two = Module1.epi((std.al*)Program.Alloc(sizeof(std.al)));
+        std.al* one = Module1.ctor((std.al*)Program.Alloc(sizeof(std.al))), two = Module1.ctor((std.al*)Program.Alloc(sizeof(std.al)));
         std.al.am* left = (std.al.am*)Program.Alloc(8), right = (std.al.am*)Program.Alloc(8);
-        Assert.Throws<ArgumentException>(() => Module1.eov((std.al.an*)left, null, null));
-        Module1.eow(left, null, one);
-        Module1.eow(right, null, two);
-        Assert.Throws<ArgumentException>(() => Module1.epa(left, right));
-        Assert.Throws<ArgumentException>(() => Module1.epb(left, right));
+        Assert.Throws<ArgumentException>(() => Module1.ctor((std.al.an*)left, null, null));
+        Module1.ctor(left, null, one);
+        Module1.ctor(right, null, two);
+        Assert.Throws<ArgumentException>(() => Module1.op_Inequality(left, right));
+        Assert.Throws<ArgumentException>(() => Module1.op_Equality(left, right));
         *(uint*)left = 0;
-        Assert.Throws<ArgumentException>(() => Module1.epb(left, left));
+        Assert.Throws<ArgumentException>(() => Module1.op_Equality(left, left));
     }
 
     [Fact]
@@ -123,11 +123,11 @@ public unsafe class JobTests
         *(char**)((byte*)longText + 4) = heap;
         *(uint*)((byte*)longText + 20) = 10;
         *(uint*)((byte*)longText + 24) = 15;
-        Assert.True(Module1.hiz(shortText, longText));
-        Assert.False(Module1.hiz(longText, shortText));
-        Assert.False(Module1.hiz(shortText, shortText));
-        Assert.True(Module1.hiz(Program.Text("abC"), shortText));
-        Module1.gxf(longText);
+        Assert.True(Module1.op_LessThan(shortText, longText));
+        Assert.False(Module1.op_LessThan(longText, shortText));
+        Assert.False(Module1.op_LessThan(shortText, shortText));
+        Assert.True(Module1.op_LessThan(Program.Text("abC"), shortText));
+        Module1.dtor(longText);
         Assert.Equal(7u, *(uint*)((byte*)longText + 24));
     }
 
@@ -135,23 +135,23 @@ public unsafe class JobTests
     public void KeysCompareUnsigned()
     {
         uint low = 1, high = 0x80000000;
-        Assert.True(Module1.eyu(null, (jg*)&low, (jg*)&high));
-        Assert.False(Module1.fab((jg*)&high, (jg*)&low));
-        Assert.True(Module1.fas((jh*)&low, (jh*)&high));
+        Assert.True(Module1.op_FunctionCall(null, (jg*)&low, (jg*)&high));
+        Assert.False(Module1.op_LessThan((jg*)&high, (jg*)&low));
+        Assert.True(Module1.op_LessThan((jh*)&low, (jh*)&high));
     }
 
     [Fact]
     public void EventViewerWithNoViewOnlyRefreshes()
     {
         int before = Host.Codes.Count;
-        Module1.eqt(Module1.eqm((CmxwEventViewer*)Program.Alloc(sizeof(CmxwEventViewer))));
+        Module1.Clear(Module1.ctor((CmxwEventViewer*)Program.Alloc(sizeof(CmxwEventViewer))));
         Assert.Equal(new[] { 219 }, Host.Codes.GetRange(before, Host.Codes.Count - before));
     }
 
     [Fact]
     public void OptionTypeWithNoConverterGivesNull()
     {
-        Assert.Null(Module1.ewo(null, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0074)99));
+        Assert.Null(Module1.GetConverterName(null, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0074)99));
     }
 
     [Fact]
@@ -161,8 +161,8 @@ public unsafe class JobTests
         form.Show();
         CmxwOptionsDlg* dialog = Program.OpenDialog(form);
         msclr.delegate_map.@internal.ii* map = (msclr.delegate_map.@internal.ii*)((byte*)dialog + 204);
-        Assert.Same(Module1.exb(map, dialog), Module1.exb(map, dialog));
-        Module1.eww(dialog);
+        Assert.Same(Module1.get_proxy(map, dialog), Module1.get_proxy(map, dialog));
+        Module1.OnDestroy(dialog);
         PropertySpec spec = new PropertySpec();
         spec.Name = "Title";
         spec.Value = "Detached";
