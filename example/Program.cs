@@ -167,7 +167,7 @@ internal static unsafe class Program
 
     internal static string DelayedDraws()
     {
-        std.al* list = Module1.ctor((std.al*)Alloc(sizeof(std.al)));
+        std.list* list = Module1.ctor((std.list*)Alloc(sizeof(std.list)));
         std.si._Node* head = *(std.si._Node**)((byte*)list + 4);
         for (uint value = 1; value <= 3; value++)
         {
@@ -180,22 +180,22 @@ internal static unsafe class Program
             Module1.construct(null, Module1._Prevnode(head), &node);
             *(uint*)((byte*)list + 8) += 1;
         }
-        std.al.an* it = (std.al.an*)Alloc(8), end = Module1.end(list, (std.al.an*)Alloc(8));
+        std.list.iterator* it = (std.list.iterator*)Alloc(8), end = Module1.end(list, (std.list.iterator*)Alloc(8));
         string walked = "";
-        for (Module1.ctor(it, *Module1._Nextnode(head), list); Module1.op_Inequality((std.al.am*)it, (std.al.am*)end); )
+        for (Module1.ctor(it, *Module1._Nextnode(head), list); Module1.op_Inequality((std.list.const_iterator*)it, (std.list.const_iterator*)end); )
         {
             std.si._Node* node = *(std.si._Node**)((byte*)it + 4);
             walked += " " + *(uint*)Module1._Myval(node);
-            Module1.ctor((std.al.am*)it, *Module1._Nextnode(node), list);
+            Module1.ctor((std.list.const_iterator*)it, *Module1._Nextnode(node), list);
         }
-        bool atEnd = Module1.op_Equality((std.al.am*)it, (std.al.am*)end);
+        bool atEnd = Module1.op_Equality((std.list.const_iterator*)it, (std.list.const_iterator*)end);
         Module1.dtor(list);
         return "delayed draws: walked" + walked + ", end reached " + atEnd + ", freed to head " + *(uint*)((byte*)list + 4) + " size " + *(uint*)((byte*)list + 8);
     }
 
-    internal static std.fh* Text(string text)
+    internal static std.wstring* Text(string text)
     {
-        std.fh* value = (std.fh*)Alloc(sizeof(std.fh));
+        std.wstring* value = (std.wstring*)Alloc(sizeof(std.wstring));
         Module1._Tidy(value);
         for (int index = 0; index < text.Length; index++)
         {
@@ -207,7 +207,7 @@ internal static unsafe class Program
 
     internal static string OptionContainers()
     {
-        std.kz* values = Module1.ctor((std.kz*)Alloc(sizeof(std.kz)));
+        std.vector* values = Module1.ctor((std.vector*)Alloc(sizeof(std.vector)));
         bool reserved = Module1._Buy(values, 3);
         byte* first = *(byte**)((byte*)values + 4);
         Module1.ctor((CmxwOptionsDlg.StrVal*)first);

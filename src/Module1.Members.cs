@@ -18,7 +18,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.si._Node* _Buyheadnode(std.al* self)
+    internal static std.si._Node* _Buyheadnode(std.list* self)
     {
         std.si._Node* head;
         // A node is next at +0, prev at +4 and the value at +8; the head links to itself.
@@ -28,7 +28,7 @@ internal unsafe partial class Module1
         return head;
     }
 
-    internal static void _Tidy(std.al* self)
+    internal static void _Tidy(std.list* self)
     {
         std.si._Node* head, node, next;
         head = *(std.si._Node**)((byte*)self + 4);
@@ -45,7 +45,7 @@ internal unsafe partial class Module1
         *(uint*)((byte*)self + 8) = 0;
     }
 
-    internal static void _Tidy(std.fh* self)
+    internal static void _Tidy(std.wstring* self)
     {
         // The length at +20, the capacity at +24, the first char of the buffer at +4.
         *(uint*)((byte*)self + 20) = 0;
@@ -53,7 +53,7 @@ internal unsafe partial class Module1
         *(char*)((byte*)self + 4) = '\0';
     }
 
-    internal static void dtor(std.fh* self)
+    internal static void dtor(std.wstring* self)
     {
         // From a capacity of 8 on, +4 holds a pointer to the heap buffer.
         if (*(uint*)((byte*)self + 24) >= 8)
@@ -63,13 +63,13 @@ internal unsafe partial class Module1
         _Tidy(self);
     }
 
-    internal static char* c_str(std.fh* self)
+    internal static char* c_str(std.wstring* self)
     {
         return *(uint*)((byte*)self + 24) >= 8 ? *(char**)((byte*)self + 4) : (char*)((byte*)self + 4);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_LessThan(std.fh* _Left, std.fh* _Right)
+    internal static bool op_LessThan(std.wstring* _Left, std.wstring* _Right)
     {
         char* left = c_str(_Left);
         char* right = c_str(_Right);
@@ -90,9 +90,9 @@ internal unsafe partial class Module1
         throw new InvalidOperationException("vector<T> too long");
     }
 
-    internal static std.fh* allocate(std.lb* self, uint count)
+    internal static std.wstring* allocate(std.lb* self, uint count)
     {
-        return (std.fh*)@new(count * 28);
+        return (std.wstring*)@new(count * 28);
     }
 
     // The head nodes of the four maps: three links, the value, then the colour and is-nil bytes.
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
         // +200 the OptionsDlg, +208 the delegate map's proxy handle, +212 the values that OK
         // applies, +264 the restore-defaults flag.
         *(int*)((byte*)self + 200) = (int)(IntPtr)GCHandle.Alloc(new OptionsDlg());
-        ctor((ij*)((byte*)self + 208));
+        ctor((gcroot*)((byte*)self + 208));
         *(int*)((byte*)self + 212) = (int)(IntPtr)GCHandle.Alloc(new Dictionary<string, object>());
         *(byte*)((byte*)self + 264) = 0;
         return self;

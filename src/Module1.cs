@@ -151,7 +151,7 @@ internal unsafe partial class Module1
         return *(byte*)((byte*)self + 8) != 0;
     }
 
-    internal static void dtor(std.al* self)
+    internal static void dtor(std.list* self)
     {
         _Tidy(self);
     }
@@ -188,7 +188,7 @@ internal unsafe partial class Module1
         delete((void*)_Ptr);
     }
 
-    internal static std.al.an* ctor(std.al.an* self, std.si._Node* _Pnode, std.al* _Plist)
+    internal static std.list.iterator* ctor(std.list.iterator* self, std.si._Node* _Pnode, std.list* _Plist)
     {
         *(uint*)self = 0;
         *(void**)((byte*)self + 4) = _Pnode;
@@ -202,7 +202,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.al.am* ctor(std.al.am* self, std.si._Node* _Pnode, std.al* _Plist)
+    internal static std.list.const_iterator* ctor(std.list.const_iterator* self, std.si._Node* _Pnode, std.list* _Plist)
     {
         *(uint*)self = 0;
         *(void**)((byte*)self + 4) = _Pnode;
@@ -221,7 +221,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_Inequality(std.al.am* self, std.al.am* _Right)
+    internal static bool op_Inequality(std.list.const_iterator* self, std.list.const_iterator* _Right)
     {
         uint list;
         list = *(uint*)self;
@@ -236,7 +236,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_Equality(std.al.am* self, std.al.am* _Right)
+    internal static bool op_Equality(std.list.const_iterator* self, std.list.const_iterator* _Right)
     {
         uint list;
         list = *(uint*)self;
@@ -247,7 +247,7 @@ internal unsafe partial class Module1
         return (byte)(*(uint*)((byte*)self + 4) == *(uint*)((byte*)_Right + 4) ? 1 : 0) != 0;
     }
 
-    internal static std.al.an* end(std.al* self, std.al.an* result)
+    internal static std.list.iterator* end(std.list* self, std.list.iterator* result)
     {
         *(uint*)((byte*)result + 4) = *(uint*)((byte*)self + 4);
         *(void**)result = self;
@@ -259,7 +259,7 @@ internal unsafe partial class Module1
         return (CniDCDelayDraw**)((byte*)_Pnode + 8);
     }
 
-    internal static std.al* ctor(std.al* self)
+    internal static std.list* ctor(std.list* self)
     {
         *(void**)((byte*)self + 4) = _Buyheadnode(self);
         *(uint*)((byte*)self + 8) = 0;
@@ -588,12 +588,12 @@ internal unsafe partial class Module1
 
     internal static void OnInitDialog(CmxwOptionsDlg* self)
     {
-        msclr.delegate_map.@internal.ii* delegateMap;
+        msclr.delegate_map.@internal.delegate_proxy_factory* delegateMap;
         DotNetObserver observer;
         observer = DotNetObserver.GetObserver(2);
         // The delegate map sits at offset +204 of the dialog and the managed OptionsDlg handle at
         // +200.
-        delegateMap = (msclr.delegate_map.@internal.ii*)((byte*)self + 204);
+        delegateMap = (msclr.delegate_map.@internal.delegate_proxy_factory*)((byte*)self + 204);
         // The batch-change handler is attached to the shared observer with id 2; OnDestroy detaches
         // it again using the same id and the same proxy.
         observer.SetValues += new BatchPropertySpecEventHandler(get_proxy(delegateMap, self).OnBatchChanges);
@@ -639,7 +639,7 @@ internal unsafe partial class Module1
 
     internal static CmxwOptionsDlg.StrVal* ctor(CmxwOptionsDlg.StrVal* self)
     {
-        _Tidy((std.fh*)self);
+        _Tidy((std.wstring*)self);
         return self;
     }
 
@@ -659,11 +659,11 @@ internal unsafe partial class Module1
         // Removal finds the handler because get_proxy returns the same cached proxy that OnInitDialog
         // subscribed, so the delegates compare equal; it runs before CWnd's OnDestroy so the observer
         // holds no handler for a window being torn down.
-        DotNetObserver.GetObserver(2).SetValues -= new BatchPropertySpecEventHandler(get_proxy((msclr.delegate_map.@internal.ii*)((byte*)self + 204), self).OnBatchChanges);
+        DotNetObserver.GetObserver(2).SetValues -= new BatchPropertySpecEventHandler(get_proxy((msclr.delegate_map.@internal.delegate_proxy_factory*)((byte*)self + 204), self).OnBatchChanges);
         OnDestroy((CWnd*)self);
     }
 
-    internal static std.kz* ctor(std.kz* self)
+    internal static std.vector* ctor(std.vector* self)
     {
         *(uint*)((byte*)self + 4) = 0;
         *(uint*)((byte*)self + 8) = 0;
@@ -671,12 +671,12 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void dtor(std.kz* self)
+    internal static void dtor(std.vector* self)
     {
         _Tidy(self);
     }
 
-    internal static CmxwOptionsDlg.delegate_proxy_type get_proxy(msclr.delegate_map.@internal.ii* self, CmxwOptionsDlg* pNativeTarget)
+    internal static CmxwOptionsDlg.delegate_proxy_type get_proxy(msclr.delegate_map.@internal.delegate_proxy_factory* self, CmxwOptionsDlg* pNativeTarget)
     {
         // The delegate map keeps a GCHandle at offset +4, created by its gcroot's ctor with a null
         // target, and the proxy is built lazily on first use.
@@ -701,9 +701,9 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool _Buy(std.kz* self, uint _Capacity)
+    internal static bool _Buy(std.vector* self, uint _Capacity)
     {
-        std.fh* buffer;
+        std.wstring* buffer;
         *(uint*)((byte*)self + 4) = 0;
         *(uint*)((byte*)self + 8) = 0;
         *(uint*)((byte*)self + 12) = 0;
@@ -728,23 +728,23 @@ internal unsafe partial class Module1
         return true;
     }
 
-    internal static void _Tidy(std.kz* self)
+    internal static void _Tidy(std.vector* self)
     {
-        std.fh* current, last;
-        std.fh* first;
-        first = *(std.fh**)((byte*)self + 4);
+        std.wstring* current, last;
+        std.wstring* first;
+        first = *(std.wstring**)((byte*)self + 4);
         if (first != null)
         {
             // Only the range from first up to last (offset +8) holds live elements; slots between
             // last and end of storage (+12) were never constructed, so they are not destroyed.
-            last = *(std.fh**)((byte*)self + 8);
+            last = *(std.wstring**)((byte*)self + 8);
             current = first;
             if (current != last)
             {
                 do
                 {
                     dtor(current);
-                    current = (std.fh*)((byte*)current + 28);
+                    current = (std.wstring*)((byte*)current + 28);
                 }
                 while (current != last);
             }
@@ -774,7 +774,7 @@ internal unsafe partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static ij* ctor(ij* self)
+    internal static gcroot* ctor(gcroot* self)
     {
         IntPtr handle;
         // Allocates a normal GCHandle that has no target yet; get_proxy and op_Assign later fill the
@@ -785,16 +785,16 @@ internal unsafe partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static ij* op_Assign(ij* self, CmxwOptionsDlg.delegate_proxy_type t)
+    internal static gcroot* op_Assign(gcroot* self, CmxwOptionsDlg.delegate_proxy_type t)
     {
         GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
         handle.Target = t;
         return self;
     }
 
-    internal static std.fh* _Key(std.ik._Node* _Pnode)
+    internal static std.wstring* _Key(std.ik._Node* _Pnode)
     {
-        return (std.fh*)((byte*)_Pnode + 16);
+        return (std.wstring*)((byte*)_Pnode + 16);
     }
 
     internal static std.hu* ctor(std.hu* self, std.tx* _Parg, std.ue* _Al)
@@ -811,9 +811,9 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* _Kfn(std.jd* _Val)
+    internal static std.wstring* _Kfn(std.jd* _Val)
     {
-        return (std.fh*)_Val;
+        return (std.wstring*)_Val;
     }
 
     internal static std.ue* ctor(std.ue* self)
@@ -822,14 +822,14 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_FunctionCall(std.tx* self, std.fh* _Left, std.fh* _Right)
+    internal static bool op_FunctionCall(std.tx* self, std.wstring* _Left, std.wstring* _Right)
     {
         return op_LessThan(_Left, _Right);
     }
 
-    internal static std.fh* _Key(std.io._Node* _Pnode)
+    internal static std.wstring* _Key(std.io._Node* _Pnode)
     {
-        return (std.fh*)((byte*)_Pnode + 12);
+        return (std.wstring*)((byte*)_Pnode + 12);
     }
 
     internal static std.hv* ctor(std.hv* self, std.tx* _Parg, std.ul* _Al)
@@ -846,9 +846,9 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* _Kfn(std.je* _Val)
+    internal static std.wstring* _Kfn(std.je* _Val)
     {
-        return (std.fh*)_Val;
+        return (std.wstring*)_Val;
     }
 
     internal static std.ul* ctor(std.ul* self)
@@ -856,9 +856,9 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* _Key(std.ir._Node* _Pnode)
+    internal static std.wstring* _Key(std.ir._Node* _Pnode)
     {
-        return (std.fh*)((byte*)_Pnode + 12);
+        return (std.wstring*)((byte*)_Pnode + 12);
     }
 
     internal static std.hw* ctor(std.hw* self, std.tx* _Parg, std.us* _Al)
@@ -875,9 +875,9 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.fh* _Kfn(std.jf* _Val)
+    internal static std.wstring* _Kfn(std.jf* _Val)
     {
-        return (std.fh*)_Val;
+        return (std.wstring*)_Val;
     }
 
     internal static std.us* ctor(std.us* self)

@@ -8,7 +8,7 @@ using mxwDotNetCS;
 namespace std
 {
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct al { internal struct an { } internal struct am { } }
+    internal struct list { internal struct iterator { } internal struct const_iterator { } }
     internal struct si { internal struct _Node { } }
     internal struct ik { internal struct _Node { } }
     internal struct io { internal struct _Node { } }
@@ -19,9 +19,9 @@ namespace std
     internal struct hw { internal struct iterator { } internal struct const_iterator { } }
     internal struct hx { internal struct iterator { } internal struct const_iterator { } }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct fh { }
+    internal struct wstring { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal struct kz { }
+    internal struct vector { }
     internal struct im { } internal struct iq { } internal struct iu { } internal struct ix { }
     internal struct jd { } internal struct je { } internal struct jf { } internal struct lb { }
     internal struct sh { } internal struct sj { } internal struct sk { } internal struct sl { }
@@ -34,7 +34,7 @@ namespace std
 
 namespace msclr.delegate_map.@internal
 {
-    internal struct ii { }
+    internal struct delegate_proxy_factory { }
 }
 
 namespace Microsoft.VisualC.MFC
@@ -43,7 +43,7 @@ namespace Microsoft.VisualC.MFC
     internal struct CWinFormsControlSite { }
 }
 
-internal struct jc { } internal struct jg { } internal struct jh { } internal struct ij { }
+internal struct jc { } internal struct jg { } internal struct jh { } internal struct gcroot { }
 internal struct rn { } internal struct ro { } internal struct rq { } internal struct ru { }
 internal struct sf { } internal struct dd { } internal struct tg { } internal struct th { }
 internal struct ti { } internal struct tj { } internal struct tk { } internal struct tl { }

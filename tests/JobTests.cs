@@ -90,7 +90,7 @@ public unsafe class JobTests
     [Fact]
     public void VectorReserveLimits()
     {
-        std.kz* values = (std.kz*)Program.Alloc(sizeof(std.kz));
+        std.vector* values = (std.vector*)Program.Alloc(sizeof(std.vector));
         *(uint*)((byte*)values + 4) = 1;
         Assert.False(Module1._Buy(values, 0));
         Assert.Equal(0u, *(uint*)((byte*)values + 4));
@@ -100,9 +100,9 @@ public unsafe class JobTests
     [Fact]
     public void ListIteratorsOfNoListOrTwoListsAreInvalid()
     {
-        std.al* one = Module1.ctor((std.al*)Program.Alloc(sizeof(std.al))), two = Module1.ctor((std.al*)Program.Alloc(sizeof(std.al)));
-        std.al.am* left = (std.al.am*)Program.Alloc(8), right = (std.al.am*)Program.Alloc(8);
-        Assert.Throws<ArgumentException>(() => Module1.ctor((std.al.an*)left, null, null));
+        std.list* one = Module1.ctor((std.list*)Program.Alloc(sizeof(std.list))), two = Module1.ctor((std.list*)Program.Alloc(sizeof(std.list)));
+        std.list.const_iterator* left = (std.list.const_iterator*)Program.Alloc(8), right = (std.list.const_iterator*)Program.Alloc(8);
+        Assert.Throws<ArgumentException>(() => Module1.ctor((std.list.iterator*)left, null, null));
         Module1.ctor(left, null, one);
         Module1.ctor(right, null, two);
         Assert.Throws<ArgumentException>(() => Module1.op_Inequality(left, right));
@@ -114,7 +114,7 @@ public unsafe class JobTests
     [Fact]
     public void StringOrderingOfShortAndHeapHeldStrings()
     {
-        std.fh* shortText = Program.Text("abc"), longText = Program.Text("abc");
+        std.wstring* shortText = Program.Text("abc"), longText = Program.Text("abc");
         char* heap = (char*)Module1.@new(40);
         for (int index = 0; index < 10; index++)
         {
@@ -160,7 +160,7 @@ public unsafe class JobTests
         Form form = new Form();
         form.Show();
         CmxwOptionsDlg* dialog = Program.OpenDialog(form);
-        msclr.delegate_map.@internal.ii* map = (msclr.delegate_map.@internal.ii*)((byte*)dialog + 204);
+        msclr.delegate_map.@internal.delegate_proxy_factory* map = (msclr.delegate_map.@internal.delegate_proxy_factory*)((byte*)dialog + 204);
         Assert.Same(Module1.get_proxy(map, dialog), Module1.get_proxy(map, dialog));
         Module1.OnDestroy(dialog);
         PropertySpec spec = new PropertySpec();
