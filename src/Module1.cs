@@ -232,7 +232,7 @@ internal unsafe partial class Module1
             _invalid_parameter_noinfo();
         }
         // Inequality is true when the node pointers at +4 differ.
-        return (byte)((byte)(*(uint*)((byte*)self + 4) == *(uint*)((byte*)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
+        return *(uint*)((byte*)self + 4) != *(uint*)((byte*)_Right + 4);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -244,7 +244,7 @@ internal unsafe partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        return (byte)(*(uint*)((byte*)self + 4) == *(uint*)((byte*)_Right + 4) ? 1 : 0) != 0;
+        return *(uint*)((byte*)self + 4) == *(uint*)((byte*)_Right + 4);
     }
 
     internal static std.list.iterator* end(std.list* self, std.list.iterator* result)
@@ -430,16 +430,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_Implicit(ti* self)
     {
-        int result;
-        if (*(uint*)self == 0)
-        {
-            result = 0;
-        }
-        else
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return *(uint*)self != 0;
     }
 
     internal static ImxwBaseInfo* op_MemberSelection(ti* self)
@@ -466,31 +457,13 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_Implicit(ru* self)
     {
-        int result;
-        if (*(uint*)self == 0)
-        {
-            result = 0;
-        }
-        else
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return *(uint*)self != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_Implicit(rq* self)
     {
-        int result;
-        if (*(uint*)self == 0)
-        {
-            result = 0;
-        }
-        else
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return *(uint*)self != 0;
     }
 
     internal static void Init(oq* self, CmxwEventViewer* tool, ImxwToolViewsContainer* container)
@@ -545,16 +518,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_Implicit(tn* self)
     {
-        int result;
-        if (*(uint*)self == 0)
-        {
-            result = 0;
-        }
-        else
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return *(uint*)self != 0;
     }
 
     internal static ImxwEBase* op_MemberSelection(tn* self)
@@ -597,14 +561,11 @@ internal unsafe partial class Module1
         // The batch-change handler is attached to the shared observer with id 2; OnDestroy detaches
         // it again using the same id and the same proxy.
         observer.SetValues += new BatchPropertySpecEventHandler(get_proxy(delegateMap, self).OnBatchChanges);
-        GCHandle observerHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)observerHandle.Target).Observer = observer;
-        GCHandle okHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)okHandle.Target).OnOK += new EventHandler(get_proxy(delegateMap, self).OnViewOK);
-        GCHandle cancelHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)cancelHandle.Target).OnCancel += new EventHandler(get_proxy(delegateMap, self).OnViewCancel);
-        GCHandle restoreHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)restoreHandle.Target).OnRestoreDefaults += new EventHandler(get_proxy(delegateMap, self).OnViewRestoreDefaults);
+        OptionsDlg view = (OptionsDlg)((GCHandle)new IntPtr(*(int*)((byte*)self + 200))).Target;
+        view.Observer = observer;
+        view.OnOK += new EventHandler(get_proxy(delegateMap, self).OnViewOK);
+        view.OnCancel += new EventHandler(get_proxy(delegateMap, self).OnViewCancel);
+        view.OnRestoreDefaults += new EventHandler(get_proxy(delegateMap, self).OnViewRestoreDefaults);
         // LoadValues runs only after every handler is attached, so events it raises already reach
         // the proxy.
         LoadValues(self);
@@ -685,14 +646,9 @@ internal unsafe partial class Module1
         {
             // One proxy is bound to this native dialog and then reused, so every event hooked
             // through get_proxy shares the same target object.
-            CmxwOptionsDlg.delegate_proxy_type proxy = new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget);
-            GCHandle storeHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 4));
-            storeHandle.Target = proxy;
+            handle.Target = new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget);
         }
-        GCHandle resultHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 4));
-        // The handle is re-read from the map on each step rather than held, so the returned proxy
-        // is always the one stored in the map.
-        return (CmxwOptionsDlg.delegate_proxy_type)resultHandle.Target;
+        return (CmxwOptionsDlg.delegate_proxy_type)handle.Target;
     }
 
     internal static jh* op_Implicit(jg* self)
@@ -776,11 +732,9 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static gcroot* ctor(gcroot* self)
     {
-        IntPtr handle;
         // Allocates a normal GCHandle that has no target yet; get_proxy and op_Assign later fill the
         // target without reallocating the handle.
-        handle = (IntPtr)GCHandle.Alloc((object)null);
-        *(void**)self = handle.ToPointer();
+        *(void**)self = ((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
     }
 
@@ -800,7 +754,6 @@ internal unsafe partial class Module1
     internal static std.hu* ctor(std.hu* self, std.tx* _Parg, std.ue* _Al)
     {
         std.ik._Node* head;
-        std.tx comparator = *_Parg;
         head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 73) = 1;
@@ -835,7 +788,6 @@ internal unsafe partial class Module1
     internal static std.hv* ctor(std.hv* self, std.tx* _Parg, std.ul* _Al)
     {
         std.io._Node* head;
-        std.tx comparator = *_Parg;
         head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 61) = 1;
@@ -864,7 +816,6 @@ internal unsafe partial class Module1
     internal static std.hw* ctor(std.hw* self, std.tx* _Parg, std.us* _Al)
     {
         std.ir._Node* head;
-        std.tx comparator = *_Parg;
         head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 85) = 1;
@@ -893,7 +844,6 @@ internal unsafe partial class Module1
     internal static std.hx* ctor(std.hx* self, std.ty* _Parg, std.uz* _Al)
     {
         std.iv._Node* head;
-        std.ty comparator = *_Parg;
         head = _Buyheadnode(self);
         *(void**)((byte*)self + 4) = head;
         *(byte*)((byte*)head + 17) = 1;
@@ -918,7 +868,7 @@ internal unsafe partial class Module1
     internal static bool op_FunctionCall(std.ty* self, jg* _Left, jg* _Right)
     {
         // Keys are compared as unsigned 32-bit values in the first field.
-        return (byte)(*(uint*)_Left < *(uint*)_Right ? 1 : 0) != 0;
+        return *(uint*)_Left < *(uint*)_Right;
     }
 
     internal static std.hx.iterator* ctor(std.hx.iterator* self)
@@ -957,7 +907,6 @@ internal unsafe partial class Module1
 
     internal static std.vf* ctor(std.vf* self, std.tx* _Parg, std.ue* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -979,7 +928,6 @@ internal unsafe partial class Module1
 
     internal static std.vg* ctor(std.vg* self, std.tx* _Parg, std.ul* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1001,7 +949,6 @@ internal unsafe partial class Module1
 
     internal static std.vh* ctor(std.vh* self, std.tx* _Parg, std.us* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1023,7 +970,6 @@ internal unsafe partial class Module1
 
     internal static std.vi* ctor(std.vi* self, std.ty* _Parg, std.uz* _Al)
     {
-        std.ty comparator = *_Parg;
         return self;
     }
 
@@ -1036,7 +982,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_LessThan(jg* self, jg* other)
     {
-        return (byte)(*(uint*)self < *(uint*)other ? 1 : 0) != 0;
+        return *(uint*)self < *(uint*)other;
     }
 
     internal static std.hx.const_iterator* ctor(std.hx.const_iterator* self)
@@ -1065,7 +1011,6 @@ internal unsafe partial class Module1
 
     internal static std.vj* ctor(std.vj* self, std.tx* _Parg, std.ue* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1076,7 +1021,6 @@ internal unsafe partial class Module1
 
     internal static std.vk* ctor(std.vk* self, std.tx* _Parg, std.ul* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1087,7 +1031,6 @@ internal unsafe partial class Module1
 
     internal static std.vl* ctor(std.vl* self, std.tx* _Parg, std.us* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1098,7 +1041,6 @@ internal unsafe partial class Module1
 
     internal static std.vm* ctor(std.vm* self, std.ty* _Parg, std.uz* _Al)
     {
-        std.ty comparator = *_Parg;
         return self;
     }
 
@@ -1110,12 +1052,11 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool op_LessThan(jh* self, jh* other)
     {
-        return (byte)(*(uint*)self < *(uint*)other ? 1 : 0) != 0;
+        return *(uint*)self < *(uint*)other;
     }
 
     internal static std.ik* ctor(std.ik* self, std.tx* _Parg, std.ue* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1127,7 +1068,6 @@ internal unsafe partial class Module1
 
     internal static std.io* ctor(std.io* self, std.tx* _Parg, std.ul* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1139,7 +1079,6 @@ internal unsafe partial class Module1
 
     internal static std.ir* ctor(std.ir* self, std.tx* _Parg, std.us* _Al)
     {
-        std.tx comparator = *_Parg;
         return self;
     }
 
@@ -1151,7 +1090,6 @@ internal unsafe partial class Module1
 
     internal static std.iv* ctor(std.iv* self, std.ty* _Parg, std.uz* _Al)
     {
-        std.ty comparator = *_Parg;
         return self;
     }
 
