@@ -92,7 +92,7 @@ internal unsafe partial class Module1
 
     internal static std.wstring* allocate(std.lb* self, uint count)
     {
-        return (std.wstring*)@new(count * 28);
+        return (std.wstring*)@new(count * (uint)sizeof(std.wstring));
     }
 
     // The head nodes of the four maps: three links, the value, then the colour and is-nil bytes.

@@ -680,7 +680,7 @@ internal unsafe partial class Module1
         buffer = allocate((std.lb*)self, _Capacity);
         *(void**)((byte*)self + 4) = buffer;
         *(void**)((byte*)self + 8) = buffer;
-        *(void**)((byte*)self + 12) = (byte*)buffer + (int)_Capacity * 28;
+        *(void**)((byte*)self + 12) = (byte*)buffer + (int)_Capacity * sizeof(std.wstring);
         return true;
     }
 
@@ -700,7 +700,7 @@ internal unsafe partial class Module1
                 do
                 {
                     dtor(current);
-                    current = (std.wstring*)((byte*)current + 28);
+                    current = (std.wstring*)((byte*)current + sizeof(std.wstring));
                 }
                 while (current != last);
             }
