@@ -249,9 +249,9 @@ internal static unsafe class Program
         CNIIM* item = (CNIIM*)Alloc(4);
         *(IntPtr*)item = Marshal.StringToBSTR("item");
         Module1.dtor(item);
-        return "holders: empty " + Module1.op_Implicit((ti*)none) + " " + Module1.op_Implicit((ru*)none) + " " + Module1.op_Implicit((rq*)none) + " " + Module1.op_Implicit((tn*)none)
-            + ", held " + Module1.op_Implicit((ti*)some) + " " + Module1.op_Implicit((ru*)some) + " " + Module1.op_Implicit((rq*)some) + " " + Module1.op_Implicit((tn*)some)
-            + " gives it back " + (Module1.op_MemberSelection((ti*)some) == some) + "; item info flags " + info[28] + " kept " + (*(byte**)holder == info)
+        return "holders: empty " + Module1.op_Implicit((ImxwBaseInfoPtr*)none) + " " + Module1.op_Implicit((ImxwContainerPtr*)none) + " " + Module1.op_Implicit((rq*)none) + " " + Module1.op_Implicit((ImxwEBasePtr*)none)
+            + ", held " + Module1.op_Implicit((ImxwBaseInfoPtr*)some) + " " + Module1.op_Implicit((ImxwContainerPtr*)some) + " " + Module1.op_Implicit((rq*)some) + " " + Module1.op_Implicit((ImxwEBasePtr*)some)
+            + " gives it back " + (Module1.op_MemberSelection((ImxwBaseInfoPtr*)some) == some) + "; item info flags " + info[28] + " kept " + (*(byte**)holder == info)
             + "; provider " + (Module1.GetProvider(null) == Module1.GetProvider(null) && Module1.GetProvider(null) != null) + "; bool " + flag[0] + "; item released " + (*(uint*)item == 0);
     }
 

@@ -33,12 +33,12 @@ internal unsafe partial class Module1
         return *(uint*)((byte*)self + 20) < *(uint*)((byte*)rhs + 20);
     }
 
-    internal static ImxwTask7* op_MemberSelection(sf* self)
+    internal static ImxwTask7* op_MemberSelection(ImxwTask7Ptr* self)
     {
         return *(ImxwTask7**)self;
     }
 
-    internal static ImxwEBlock* op_MemberSelection(dd* self)
+    internal static ImxwEBlock* op_MemberSelection(ImxwEBlockPtr* self)
     {
         return *(ImxwEBlock**)self;
     }
@@ -82,7 +82,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static ImxwEBlock* op_PointerDereference(dd* self)
+    internal static ImxwEBlock* op_PointerDereference(ImxwEBlockPtr* self)
     {
         return *(ImxwEBlock**)self;
     }
@@ -410,52 +410,52 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static rn* ctor(rn* self)
+    internal static ImxwEToolPtr* ctor(ImxwEToolPtr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxwETool** op_AddressOf(rn* self)
+    internal static ImxwETool** op_AddressOf(ImxwEToolPtr* self)
     {
         return (ImxwETool**)self;
     }
 
-    internal static ti* ctor(ti* self)
+    internal static ImxwBaseInfoPtr* ctor(ImxwBaseInfoPtr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_Implicit(ti* self)
+    internal static bool op_Implicit(ImxwBaseInfoPtr* self)
     {
         return *(uint*)self != 0;
     }
 
-    internal static ImxwBaseInfo* op_MemberSelection(ti* self)
+    internal static ImxwBaseInfo* op_MemberSelection(ImxwBaseInfoPtr* self)
     {
         return *(ImxwBaseInfo**)self;
     }
 
-    internal static ImxwBaseInfo** op_AddressOf(ti* self)
+    internal static ImxwBaseInfo** op_AddressOf(ImxwBaseInfoPtr* self)
     {
         return (ImxwBaseInfo**)self;
     }
 
-    internal static ro* ctor(ro* self)
+    internal static ImxServerSitePtr* ctor(ImxServerSitePtr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxServerSite** op_AddressOf(ro* self)
+    internal static ImxServerSite** op_AddressOf(ImxServerSitePtr* self)
     {
         return (ImxServerSite**)self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_Implicit(ru* self)
+    internal static bool op_Implicit(ImxwContainerPtr* self)
     {
         return *(uint*)self != 0;
     }
@@ -472,29 +472,29 @@ internal unsafe partial class Module1
         *(void**)((byte*)self + 124) = tool;
     }
 
-    internal static tg* ctor(tg* self)
+    internal static ImxwPluginManagerPtr* ctor(ImxwPluginManagerPtr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static ImxwPluginManager** op_AddressOf(tg* self)
+    internal static ImxwPluginManager** op_AddressOf(ImxwPluginManagerPtr* self)
     {
         return (ImxwPluginManager**)self;
     }
 
-    internal static ImxwPluginManager6* op_MemberSelection(tj* self)
+    internal static ImxwPluginManager6* op_MemberSelection(ImxwPluginManager6Ptr* self)
     {
         return *(ImxwPluginManager6**)self;
     }
 
-    internal static th* ctor(th* self)
+    internal static CmxwUserOptionPtr* ctor(CmxwUserOptionPtr* self)
     {
         *(uint*)self = 0;
         return self;
     }
 
-    internal static CmxwUserOption* op_MemberSelection(th* self)
+    internal static CmxwUserOption* op_MemberSelection(CmxwUserOptionPtr* self)
     {
         return *(CmxwUserOption**)self;
     }
@@ -505,23 +505,23 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static ImxwUpdateHint6* op_MemberSelection(tk* self)
+    internal static ImxwUpdateHint6* op_MemberSelection(ImxwUpdateHint6Ptr* self)
     {
         return *(ImxwUpdateHint6**)self;
     }
 
-    internal static ImxwContainer2* op_MemberSelection(tl* self)
+    internal static ImxwContainer2* op_MemberSelection(ImxwContainer2Ptr* self)
     {
         return *(ImxwContainer2**)self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool op_Implicit(tn* self)
+    internal static bool op_Implicit(ImxwEBasePtr* self)
     {
         return *(uint*)self != 0;
     }
 
-    internal static ImxwEBase* op_MemberSelection(tn* self)
+    internal static ImxwEBase* op_MemberSelection(ImxwEBasePtr* self)
     {
         return *(ImxwEBase**)self;
     }
@@ -540,12 +540,12 @@ internal unsafe partial class Module1
         return (IUnknown*)self;
     }
 
-    internal static ImxwContainer* op_MemberSelection(ru* self)
+    internal static ImxwContainer* op_MemberSelection(ImxwContainerPtr* self)
     {
         return *(ImxwContainer**)self;
     }
 
-    internal static ImxwContainer* op_PointerDereference(ru* self)
+    internal static ImxwContainer* op_PointerDereference(ImxwContainerPtr* self)
     {
         return *(ImxwContainer**)self;
     }

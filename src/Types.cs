@@ -44,10 +44,12 @@ namespace Microsoft.VisualC.MFC
 }
 
 internal struct jc { } internal struct jg { } internal struct jh { } internal struct gcroot { }
-internal struct rn { } internal struct ro { } internal struct rq { } internal struct ru { }
-internal struct sf { } internal struct dd { } internal struct tg { } internal struct th { }
-internal struct ti { } internal struct tj { } internal struct tk { } internal struct tl { }
-internal struct tn { } internal struct to { } internal struct tp { }
+internal struct rq { } internal struct to { } internal struct tp { }
+// Holders of one interface pointer at +0, named by what they hold.
+internal struct ImxwTask7Ptr { } internal struct ImxwEBlockPtr { } internal struct ImxwEToolPtr { }
+internal struct ImxwBaseInfoPtr { } internal struct ImxServerSitePtr { } internal struct ImxwContainerPtr { }
+internal struct ImxwContainer2Ptr { } internal struct ImxwPluginManagerPtr { } internal struct ImxwPluginManager6Ptr { }
+internal struct ImxwUpdateHint6Ptr { } internal struct ImxwEBasePtr { } internal struct CmxwUserOptionPtr { }
 [StructLayout(LayoutKind.Sequential, Size = 128)]
 internal struct oq { }
 [StructLayout(LayoutKind.Sequential, Size = 24)]
