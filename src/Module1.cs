@@ -185,7 +185,7 @@ internal unsafe partial class Module1
     internal static void deallocate(std.sh* self, std.si._Node* _Ptr, uint count)
     {
         // The count is ignored; the node is released as a single allocation.
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static std.list.iterator* ctor(std.list.iterator* self, std.si._Node* _Pnode, std.list* _Plist)
