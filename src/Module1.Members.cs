@@ -207,8 +207,7 @@ internal unsafe partial class Module1
             spec.Converter = GetConverterName(self, option.Type);
             specs.Add(spec);
         }
-        GCHandle viewHandle = (GCHandle)new IntPtr(*(int*)((byte*)self + 200));
-        ((OptionsDlg)viewHandle.Target).ShowOptions(specs.ToArray());
+        ((OptionsDlg)dialogControl(self)).ShowOptions(specs.ToArray());
     }
 
     internal static Dictionary<string, object> PendingValues(CmxwOptionsDlg* self)

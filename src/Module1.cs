@@ -561,7 +561,7 @@ internal unsafe partial class Module1
         // The batch-change handler is attached to the shared observer with id 2; OnDestroy detaches
         // it again using the same id and the same proxy.
         observer.SetValues += new BatchPropertySpecEventHandler(get_proxy(delegateMap, self).OnBatchChanges);
-        OptionsDlg view = (OptionsDlg)((GCHandle)new IntPtr(*(int*)((byte*)self + 200))).Target;
+        OptionsDlg view = (OptionsDlg)dialogControl(self);
         view.Observer = observer;
         view.OnOK += new EventHandler(get_proxy(delegateMap, self).OnViewOK);
         view.OnCancel += new EventHandler(get_proxy(delegateMap, self).OnViewCancel);
